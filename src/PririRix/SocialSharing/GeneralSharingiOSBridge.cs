@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace PririRix.SocialSharing
+{
+    /// <summary>
+    /// Declares no members, so nothing here reaches native code.
+    /// </summary>
+    public class GeneralSharingiOSBridge
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class ReverseScaler : MonoBehaviour
+{
+    public float duration;
+    public Vector3 scaleStart;
+    public Vector3 scaleEnd;
+
+    /// <summary>
+    /// -1 starts a tween to scaleEnd and 1 starts one back to scaleStart. 0 means a tween is
+    /// running, so Update waits for it to finish.
+    /// </summary>
+    int finished = -1;
+
+    void Update()
+    {
+        if (duration > 0f)
+        {
+            if (finished == 1)
+            {
+                finished = 0;
+                transform.DOScale(scaleStart, duration).onComplete = () => { finished = -1; };
+            }
+            else if (finished == -1)
+            {
+                finished = 0;
+                transform.DOScale(scaleEnd, duration).onComplete = () => { finished = 1; };
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This marker component adds no behaviour.
+/// </summary>
+public class Stage : MonoBehaviour {
+}
