@@ -1,7 +1,8 @@
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ColorRenderer : MonoBehaviour {
+public class ColorRenderer : MonoBehaviour, IBlockSetColor {
     public GameObject meshObject;
 	public Color Color {
 		get;
@@ -18,6 +19,34 @@ public class ColorRenderer : MonoBehaviour {
 			GetComponent<Renderer> ().material.color = color;
 		} else {
 			meshObject.GetComponent<Renderer> ().material.color = color;
+		}
+	}
+
+	private Tweener colorTweener;
+
+	private Renderer TargetRenderer {
+		get { return (meshObject == null ? gameObject : meshObject).GetComponent<Renderer> (); }
+	}
+
+	public void BlockSetColor (Color color) {
+		Color = color;
+		colorTweener = TargetRenderer.material.DOColor (color, 0.3f);
+	}
+
+	public void BlockSetColorNow (Color color) {
+		if (colorTweener != null) {
+			colorTweener.Kill ();
+		}
+		RenderColor (color);
+	}
+
+	/// <summary>
+	/// A hidden block also has its colliders off, so the snake passes through the gap.
+	/// </summary>
+	public void BlockSetHidden (bool hidden) {
+		TargetRenderer.enabled = !hidden;
+		foreach (var col in GetComponentsInChildren<Collider> (true)) {
+			col.enabled = !hidden;
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 public class SnakeGameController : MonoBehaviour {
     [SerializeField]
@@ -106,12 +105,21 @@ public class SnakeGameController : MonoBehaviour {
     }
 
     public void PrepareStage(GameObject newStagePrefab) {
+        cachedStagePrefab = newStagePrefab;
+        CachedStageName = newStagePrefab.name;
     }
 
     private void PrepareStage() {
         ItemsGenerator.CreateNewGameItems();
 
         PreparePlayer();
+        if (cachedStagePrefab == null) {
+            cachedStagePrefab = Resources.Load<GameObject>(stagePrefabResourcesPath + CachedStageName);
+        }
+        var road = Instantiate(cachedStagePrefab).GetComponentInChildren<PipeRoadSpline>();
+        var player = Instantiate(cachedPlayerPrefab).GetComponent<PlayerBase>();
+        GameController.Instance.RegistPlayer(player);
+        player.GetComponent<FluffyUnderware.Curvy.Controllers.SplineController>().Spline = road.GetComponent<FluffyUnderware.Curvy.CurvySpline>();
         GameController.Instance.SetGameState(GameController.GameState.PrepareThings);
     }
 

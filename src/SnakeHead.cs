@@ -55,6 +55,7 @@ public class SnakeHead : MonoBehaviour {
 
     void Awake() {
         mSnakeBodyCount = 10;
+        Score = 0;
     }
 
     [SerializeField]

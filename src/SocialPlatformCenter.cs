@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 
 /// <summary>
 /// Static front end over Social.Active; the Activate extensions install the platform and its

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// One item to place: its ItemType, one value per road column, and the object placed for it.
+/// </summary>
+public class GameItemGeneration {
+    public int itemType;
+    public int[] arr;
+    public GameObject generatedItem;
+}

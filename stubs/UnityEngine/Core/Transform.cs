@@ -1,0 +1,129 @@
+// Stand-in for Unity's Transform and RectTransform (UnityEngine); no engine here.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        [NonSerialized] internal Transform _parent;
+        [NonSerialized] internal List<Transform> _children = new List<Transform>();
+        [NonSerialized] internal Vector3 _lp, _ls = Vector3.one;
+        [NonSerialized] internal Quaternion _lr = Quaternion.identity;
+
+        [JsonIgnore] public Transform parent { get => _parent; set => SetParent(value, true); }
+        [JsonIgnore] public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
+        [JsonIgnore] public int childCount => _children.Count;
+        public Transform GetChild(int index) => _children[index];
+        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
+        public void SetSiblingIndex(int i) { if (_parent == null) return; _parent._children.Remove(this); _parent._children.Insert(Mathf.Clamp(i, 0, _parent._children.Count), this); }
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
+
+        public Transform Find(string path)
+        {
+            Transform cur = this;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform c in cur._children) if (c._go._name == part) { next = c; break; }
+                if (next == null) return null;
+                cur = next;
+            }
+            return cur;
+        }
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == _parent) return;
+            Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
+            bool wasActive = _go.activeInHierarchy;
+            var scene = root._go._scene;
+            _parent?._children.Remove(this);
+            _parent = p;
+            _go._scene = scene;
+            p?._children.Add(this);
+            if (worldPositionStays)
+            {
+                _lp = p == null ? wp : p.InverseTransformPoint(wp);
+                _lr = p == null ? wr : Quaternion.Inverse(p.rotation) * wr;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                _ls = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+            }
+            if (wasActive != _go.activeInHierarchy) Engine.RefreshTree(_go);
+        }
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+
+        [JsonIgnore] public Vector3 localPosition { get => _lp; set => _lp = value; }
+        [JsonIgnore] public Quaternion localRotation { get => _lr; set => _lr = value.Norm(); }
+        [JsonIgnore] public Vector3 localScale { get => _ls; set => _ls = value; }
+        [JsonIgnore] public Vector3 localEulerAngles { get => _lr.eulerAngles; set => _lr = Quaternion.Euler(value); }
+        [JsonIgnore] public Vector3 position { get => _parent == null ? _lp : _parent.TransformPoint(_lp); set => _lp = _parent == null ? value : _parent.InverseTransformPoint(value); }
+        [JsonIgnore] public Quaternion rotation { get => _parent == null ? _lr : (_parent.rotation * _lr).Norm(); set => _lr = _parent == null ? value.Norm() : (Quaternion.Inverse(_parent.rotation) * value).Norm(); }
+        [JsonIgnore] public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        [JsonIgnore] public Vector3 lossyScale => _parent == null ? _ls : Vector3.Scale(_parent.lossyScale, _ls);
+        [JsonIgnore] public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        [JsonIgnore] public Vector3 right => rotation * Vector3.right;
+        [JsonIgnore] public Vector3 up => rotation * Vector3.up;
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 v = _lp + _lr * Vector3.Scale(_ls, p);
+            return _parent == null ? v : _parent.TransformPoint(v);
+        }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 v = Quaternion.Inverse(_lr) * ((_parent == null ? p : _parent.InverseTransformPoint(p)) - _lp);
+            return new Vector3(Div(v.x, _ls.x), Div(v.y, _ls.y), Div(v.z, _ls.z));
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+        public Vector3 TransformVector(Vector3 v) => rotation * Vector3.Scale(lossyScale, v);
+
+        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = _lr * q;
+            else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
+        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        {
+            if (relativeTo == Space.Self) localRotation = _lr * Quaternion.AngleAxis(angle, axis);
+            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void Translate(Vector3 t, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(t) : t;
+        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d); }
+
+        internal RectTransform BecomeRect()
+        {
+            var r = (RectTransform)Engine.CreateComponent(_go, typeof(RectTransform));
+            _go._components.Remove(r); _go._components[0] = r; _go._transform = r;
+            r._parent = _parent; r._children = _children; r._lp = _lp; r._lr = _lr; r._ls = _ls;
+            if (_parent != null) _parent._children[_parent._children.IndexOf(this)] = r;
+            foreach (Transform c in _children) c._parent = r;
+            _destroyed = true;
+            return r;
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta, anchoredPosition, anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        [JsonIgnore] public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+    }
+}

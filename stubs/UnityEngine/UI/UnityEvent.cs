@@ -1,0 +1,113 @@
+// Stand-in for Unity's UnityEvent, UnityEvent<T> and UnityAction (UnityEngine.Events): runtime listeners plus
+// persistent calls (target + method name [+ static argument]) that builders add and Instantiate remaps.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+        public object argument;
+    }
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        public void AddPersistentListener(Object target, string methodName, object argument = null)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+        }
+
+        // Calls each persistent method found by name (any visibility, base types too); skips destroyed targets.
+        protected void InvokePersistent(object[] eventArgs)
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                if (call.target == null) continue;
+                object[] args = call.argument != null ? new[] { call.argument } : eventArgs;
+                MethodInfo method = Find(call.target.GetType(), call.methodName, args);
+                if (method == null && args.Length > 0) method = Find(call.target.GetType(), call.methodName, args = new object[0]);
+                if (method == null) throw new MissingMethodException(call.target.GetType().Name, call.methodName);
+                try { method.Invoke(call.target, args); }
+                catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            }
+        }
+
+        static MethodInfo Find(Type type, string name, object[] args)
+        {
+            for (; type != null; type = type.BaseType)
+                foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (m.Name != name || ps.Length != args.Length) continue;
+                    bool fits = true;
+                    for (int i = 0; i < ps.Length; i++)
+                        fits &= args[i] == null ? !ps[i].ParameterType.IsValueType : ps[i].ParameterType.IsInstanceOfType(args[i]);
+                    if (fits) return m;
+                }
+            return null;
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        [NonSerialized] List<UnityAction> m_Calls = new List<UnityAction>();
+        List<UnityAction> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction>()); } }
+
+        public void AddListener(UnityAction call) { Calls.Add(call); }
+        public void RemoveListener(UnityAction call) { Calls.Remove(call); }
+        public void RemoveAllListeners() { Calls.Clear(); }
+
+        public void Invoke()
+        {
+            InvokePersistent(new object[0]);
+            foreach (UnityAction call in Calls.ToArray()) call();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        [NonSerialized] List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
+        List<UnityAction<T0>> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction<T0>>()); } }
+
+        public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
+        public void RemoveAllListeners() { Calls.Clear(); }
+
+        public void Invoke(T0 arg0)
+        {
+            InvokePersistent(new object[] { arg0 });
+            foreach (UnityAction<T0> call in Calls.ToArray()) call(arg0);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        [NonSerialized] List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
+        List<UnityAction<T0, T1>> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction<T0, T1>>()); } }
+
+        public void AddListener(UnityAction<T0, T1> call) { Calls.Add(call); }
+        public void RemoveListener(UnityAction<T0, T1> call) { Calls.Remove(call); }
+        public void RemoveAllListeners() { Calls.Clear(); }
+
+        public void Invoke(T0 arg0, T1 arg1)
+        {
+            InvokePersistent(new object[] { arg0, arg1 });
+            foreach (UnityAction<T0, T1> call in Calls.ToArray()) call(arg0, arg1);
+        }
+    }
+}
