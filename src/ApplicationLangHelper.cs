@@ -51,7 +51,7 @@ public class ApplicationLangHelper
             case SystemLanguage.English: SetLang("en"); break;
             case SystemLanguage.Estonian: SetLang("et"); break;            //爱沙尼亚语
             case SystemLanguage.Faroese: SetLang("fo"); break;             //法罗语
-            case SystemLanguage.Finnish: SetLang("fu"); break;             //芬兰语
+            case SystemLanguage.Finnish: SetLang("fi"); break;             //芬兰语
             case SystemLanguage.French: SetLang("fr"); break;
             case SystemLanguage.German: SetLang("de"); break;
             case SystemLanguage.Greek: SetLang("el"); break;

@@ -45,10 +45,10 @@ public class ItemSpawn<T>
     {
         int rand = Random.Range(0, SumPriority);
 
-        // Scans from the top and returns the highest index whose lower bound is at most rand.
-        for (int i = itemPriorities.Length - 1; i > 0; i--)
+        // Returns the first index whose running sum is above rand (zero weights, -1, are skipped).
+        for (int i = 1; i < itemPriorities.Length; i++)
         {
-            if (itemPriorities[i] != -1 && itemPriorities[i - 1] <= rand)
+            if (itemPriorities[i] != -1 && rand < itemPriorities[i])
             {
                 return i - 1;
             }

@@ -19,7 +19,7 @@ public class RequestAndroidPermission : MonoBehaviour
 
         requested = true;
         
-        if (permissions != null && permissions.Length > 0 && IsPermissionGranted(permissions[0]))
+        if (permissions != null && permissions.Length > 0 && !IsPermissionGranted(permissions[0]))
         {
             RequestPermissions(permissions);
         }

@@ -10,6 +10,8 @@ namespace UnityEngine
         public static readonly List<string> InstalledPackages = new List<string>();
         // One readable line per started intent: "action=..., data=..., type=..., package=..., <extra>=...".
         public static readonly List<string> StartedActivities = new List<string>();
+        // Permissions granted so far: none on a fresh device; a request is answered "allow".
+        public static readonly HashSet<string> GrantedPermissions = new HashSet<string>();
 
         const string Activity = "com.unity3d.player.UnityPlayerActivity", PackageManager = "android.content.pm.PackageManager",
             Intent = "android.content.Intent", Uri = "android.net.Uri", JavaList = "java.util.List",
@@ -21,6 +23,7 @@ namespace UnityEngine
         {
             InstalledPackages.Clear();
             StartedActivities.Clear();
+            GrantedPermissions.Clear();
         }
 
         static AndroidJavaObject Obj(string className, string field = null, object value = null)
@@ -76,8 +79,9 @@ namespace UnityEngine
             switch (className + "." + method)
             {
                 case Uri + ".parse": return Obj(Uri, "uri", a[0]);
-                case PermissionBridge + ".isPermissionGranted": return true;
+                case PermissionBridge + ".isPermissionGranted": return GrantedPermissions.Contains((string)a[0]);
                 case PermissionBridge + ".RequestPermissions":
+                    foreach (object p in a) GrantedPermissions.Add((string)p);
                     Debug.Log("Android permissions requested (granted): " + string.Join(", ", a));
                     return null;
             }
