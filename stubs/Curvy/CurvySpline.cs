@@ -23,23 +23,9 @@ namespace FluffyUnderware.Curvy
             }
         }
 
-        public int ControlPointCount { get { return ControlPoints.Count; } }
-
         public CurvySplineSegment FirstVisibleControlPoint { get { var l = ControlPoints; return l.Count > 0 ? l[0] : null; } }
 
         public CurvySplineSegment LastVisibleControlPoint { get { var l = ControlPoints; return l.Count > 0 ? l[l.Count - 1] : null; } }
-
-        /// <summary>World length of the polyline.</summary>
-        public float Length
-        {
-            get
-            {
-                var l = ControlPoints;
-                float len = 0;
-                for (int i = 1; i < l.Count; i++) len += Vector3.Distance(l[i - 1].transform.position, l[i].transform.position);
-                return len;
-            }
-        }
     }
 
     public class CurvySplineSegment : MonoBehaviour
@@ -50,8 +36,6 @@ namespace FluffyUnderware.Curvy
         public CurvySpline Spline { get { return transform.parent == null ? null : transform.parent.GetComponent<CurvySpline>(); } }
 
         public CurvySplineSegment NextControlPoint { get { return Neighbour(1); } }
-
-        public CurvySplineSegment PreviousControlPoint { get { return Neighbour(-1); } }
 
         /// <summary>The control point (usually another spline's first) that a controller continues on from here.</summary>
         public CurvySplineSegment FollowUp { get { return followUp; } }

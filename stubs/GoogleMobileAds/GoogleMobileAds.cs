@@ -25,9 +25,6 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string adUnitId;
-        public bool IsLoaded { get; private set; }
-        public bool IsShown { get; private set; }
-        public bool IsDestroyed { get; private set; }
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -36,10 +33,10 @@ namespace GoogleMobileAds.Api
         }
 
         // A loaded banner shows itself, as the plugin's does.
-        public void LoadAd(AdRequest request) { IsLoaded = true; IsShown = true; Debug.Log("AdMob banner " + adUnitId + ": loaded and shown"); }
-        public void Show() { IsShown = true; Debug.Log("AdMob banner " + adUnitId + ": shown"); }
-        public void Hide() { IsShown = false; Debug.Log("AdMob banner " + adUnitId + ": hidden"); }
-        public void Destroy() { IsShown = false; IsLoaded = false; IsDestroyed = true; Debug.Log("AdMob banner " + adUnitId + ": destroyed"); }
+        public void LoadAd(AdRequest request) { Debug.Log("AdMob banner " + adUnitId + ": loaded and shown"); }
+        public void Show() { Debug.Log("AdMob banner " + adUnitId + ": shown"); }
+        public void Hide() { Debug.Log("AdMob banner " + adUnitId + ": hidden"); }
+        public void Destroy() { Debug.Log("AdMob banner " + adUnitId + ": destroyed"); }
     }
 
     public class InterstitialAd
@@ -57,7 +54,5 @@ namespace GoogleMobileAds.Api
             Debug.Log("AdMob interstitial " + adUnitId + (loaded ? ": shown and closed" : ": show requested but not loaded"));
             loaded = false;
         }
-
-        public void Destroy() { loaded = false; Debug.Log("AdMob interstitial " + adUnitId + ": destroyed"); }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         [NonSerialized] internal int _layer;
         [NonSerialized] internal SceneData _scene;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             _name = name;
@@ -56,7 +55,6 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (Component c in _components) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) { foreach (Component c in _components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (Component c in _components) if (c is T t) l.Add(t); return l.ToArray(); }
-        public Component[] GetComponents(Type type) => _components.FindAll(type.IsInstanceOfType).ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -82,7 +80,6 @@ namespace UnityEngine
 
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         { if (!Engine.Send(this, method, value) && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!"); }
-        public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
         public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         { if (!Broadcast(method, value) && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!"); }
         public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);

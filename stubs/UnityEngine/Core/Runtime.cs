@@ -36,11 +36,9 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -51,22 +49,18 @@ namespace UnityEngine
 
         // host side
         public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
-        public static void SetMouse(bool down, Vector3 position) { SetKey(KeyCode.Mouse0, down); mouse = position; }
-        public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }
         internal static void Clear() { held.Clear(); now.Clear(); prev.Clear(); touchList = new Touch[0]; mouse = Vector3.zero; }
         internal static void NextFrame() { prev.Clear(); prev.UnionWith(now); now.Clear(); now.UnionWith(held); }
 
         public static bool GetKey(KeyCode key) => now.Contains(key);
         public static bool GetKeyDown(KeyCode key) => now.Contains(key) && !prev.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !now.Contains(key) && prev.Contains(key);
-        public static bool anyKey => now.Count > 0;
         public static bool anyKeyDown { get { foreach (KeyCode k in now) if (!prev.Contains(k)) return true; return false; } }
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => mouse;
         public static int touchCount => touchList.Length;
-        public static Touch[] touches => (Touch[])touchList.Clone();
         public static Touch GetTouch(int index) => touchList[index];
     }
 
@@ -89,7 +83,6 @@ namespace UnityEngine
         public static string persistentDataPath => Engine.DataPath;
         public static string temporaryCachePath { get { string p = Path.Combine(Engine.DataPath, "Cache"); Directory.CreateDirectory(p); return p; } }
         public static string identifier => "com.example.snake";
-        public static string version => "1.0";
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
         // host side
@@ -132,12 +125,10 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context = null) => Write("Warning: ", message);
         public static void LogError(object message, Object context = null) => Write("Error: ", message);
         public static void LogException(Exception exception, Object context = null) => Write("Exception: ", exception);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
     }
 
-    public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
+    public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
@@ -148,6 +139,5 @@ namespace UnityEngine
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
         public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }

@@ -44,8 +44,6 @@ namespace UnityEngine
         Vector3 m_Center;
         Vector3 m_Size = new Vector3(1f, 1f, 1f);
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-        public Vector3 size { get { return m_Size; } set { m_Size = value; } }
 
         internal override void GetWorldShape(out Vector3 min, out Vector3 max, out Vector3 sphereCenter, out float radius)
         {
@@ -60,7 +58,6 @@ namespace UnityEngine
         Vector3 m_Center;
         float m_Radius = 0.5f;
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
 
         internal override void GetWorldShape(out Vector3 min, out Vector3 max, out Vector3 sphereCenter, out float radius)
@@ -80,7 +77,5 @@ namespace UnityEngine
     {
         public Collision(Collider collider) { this.collider = collider; }
         public Collider collider { get; private set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 }

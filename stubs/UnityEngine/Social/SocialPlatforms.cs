@@ -10,9 +10,6 @@ namespace UnityEngine.SocialPlatforms
 
     public struct Range
     {
-        public int from;
-        public int count;
-        public Range(int fromValue, int valueCount) { from = fromValue; count = valueCount; }
     }
 
     public interface IUserProfile

@@ -68,7 +68,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { Calls.Add(call); }
         public void RemoveListener(UnityAction call) { Calls.Remove(call); }
-        public void RemoveAllListeners() { Calls.Clear(); }
 
         public void Invoke()
         {
@@ -83,10 +82,6 @@ namespace UnityEngine.Events
         [NonSerialized] List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
         List<UnityAction<T0>> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction<T0>>()); } }
 
-        public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
-        public void RemoveAllListeners() { Calls.Clear(); }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
@@ -99,10 +94,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
         List<UnityAction<T0, T1>> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction<T0, T1>>()); } }
-
-        public void AddListener(UnityAction<T0, T1> call) { Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { Calls.Remove(call); }
-        public void RemoveAllListeners() { Calls.Clear(); }
 
         public void Invoke(T0 arg0, T1 arg1)
         {
