@@ -155,6 +155,8 @@ public class SkinPanel : MonoBehaviour
         totalSkins = skinItems.Length;
         foreach (var item in skinItems)
         {
+            item.onLockedSkinItemClick -= Item_OnLockedSkinItemClick;
+            item.onSkinItemUnlocked -= Item_OnSkinItemUnlocked;
             item.onLockedSkinItemClick += Item_OnLockedSkinItemClick;
             item.onSkinItemUnlocked += Item_OnSkinItemUnlocked;
 

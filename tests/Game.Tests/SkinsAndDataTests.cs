@@ -97,6 +97,8 @@ public class SkinsAndDataTests : GameTest {
         Assert.False(IsShown(Balls + "PlayerBlue/LockLabelMoney"));
         Assert.True(IsShown(Balls + "PlayerBlue/Checked"));
         Assert.False(IsShown(Balls + "PlayerDefault/Checked"));
+        // The tabs were switched three times: the unlock is still reported once.
+        Assert.Single(log, line => line.Contains("UnlockSkin"));
         Click(Skins + "CloseButton");
         Assert.False(IsShown("Canvas/SkinPanel"));
         AssertNoException();
