@@ -23,7 +23,7 @@ public abstract class GameTest : IDisposable {
 
     public virtual void Dispose() {
         Engine.LogHook -= log.Add;
-        Engine.Reset();
+        Engine.Reset(data);
         try { Directory.Delete(data, true); } catch (IOException) { }
     }
 
