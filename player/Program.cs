@@ -1,7 +1,6 @@
 // The console player: does the Unity player's part. It loads the first scene, runs frames at 60 per
 // second of game time and reads typed commands from standard input (see README).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using TheNextFlow.UnityPlugins;
 using TMPro;
@@ -106,19 +105,11 @@ public static class Program {
         Engine.Step(FrameTime);
     }
 
-    static List<Transform> Roots() {
-        List<Transform> roots = new List<Transform>();
-        foreach (GameObject go in Engine.Roots) {
-            roots.Add(go.transform);
-        }
-        return roots;
-    }
-
     static GameObject Find(string path) {
         string[] parts = path.Split('/', 2);
-        foreach (Transform root in Roots()) {
+        foreach (GameObject root in Engine.Roots) {
             if (root.name == parts[0]) {
-                Transform t = parts.Length > 1 ? root.Find(parts[1]) : root;
+                Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
                 if (t != null && t.gameObject.activeInHierarchy) {
                     return t.gameObject;
                 }
@@ -129,8 +120,8 @@ public static class Program {
 
     static void Show(string path) {
         if (path == null) {
-            foreach (Transform root in Roots()) {
-                Print(root, root.name);
+            foreach (GameObject root in Engine.Roots) {
+                Print(root.transform, root.name);
             }
         }
         else {

@@ -120,7 +120,6 @@ public class AdManager : MonoBehaviour
         {
             interstitial.Show();
             // An interstitial shows once, so the next one loads while this one is on screen.
-            interstitial = null;
             RequestInterstitial();
             return true;
         }

@@ -24,9 +24,8 @@ namespace UnityEngine.Video
         public ushort controlledAudioTrackCount { get { return m_TrackCount; } set { m_TrackCount = value; } }
 
         public bool IsAudioTrackEnabled(ushort trackIndex) { return trackIndex < m_TrackCount; }
-        public void SetDirectAudioMute(ushort trackIndex, bool mute) { if (mute) Muted.Add(trackIndex); else Muted.Remove(trackIndex); }
-        public bool GetDirectAudioMute(ushort trackIndex) { return Muted.Contains(trackIndex); }
-        HashSet<ushort> Muted { get { return m_Muted ?? (m_Muted = new HashSet<ushort>()); } }
+        public void SetDirectAudioMute(ushort trackIndex, bool mute) { if (mute) m_Muted.Add(trackIndex); else m_Muted.Remove(trackIndex); }
+        public bool GetDirectAudioMute(ushort trackIndex) { return m_Muted.Contains(trackIndex); }
 
         public void Play() { if (!string.IsNullOrEmpty(m_Url)) m_Playing = true; }
         public void Stop() { m_Playing = false; m_Time = 0f; }

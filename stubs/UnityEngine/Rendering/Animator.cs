@@ -29,19 +29,18 @@ namespace UnityEngine
 
         void Schedule(string trigger)
         {
-            if (m_Pending == null) m_Pending = new List<(string, float)>();
             foreach (AnimationEvent e in m_Events)
                 if (e.onTrigger == trigger) m_Pending.Add((e.methodName, m_Clock + e.time));
         }
 
         void OnEnable() { Schedule(null); }
 
-        void OnDisable() { m_Pending?.Clear(); }
+        void OnDisable() { m_Pending.Clear(); }
 
         void Update()
         {
             m_Clock += Time.deltaTime;
-            while (m_Pending != null && m_Pending.Count > 0 && isActiveAndEnabled)
+            while (m_Pending.Count > 0 && isActiveAndEnabled)
             {
                 int next = 0;
                 for (int i = 1; i < m_Pending.Count; i++)

@@ -64,41 +64,32 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         [NonSerialized] List<UnityAction> m_Calls = new List<UnityAction>();
-        List<UnityAction> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction>()); } }
 
-        public void AddListener(UnityAction call) { Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { Calls.Remove(call); }
+        public void AddListener(UnityAction call) { m_Calls.Add(call); }
+        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
 
         public void Invoke()
         {
             InvokePersistent(new object[0]);
-            foreach (UnityAction call in Calls.ToArray()) call();
+            foreach (UnityAction call in m_Calls.ToArray()) call();
         }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        [NonSerialized] List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
-        List<UnityAction<T0>> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction<T0>>()); } }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
-            foreach (UnityAction<T0> call in Calls.ToArray()) call(arg0);
         }
     }
 
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
-        [NonSerialized] List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
-        List<UnityAction<T0, T1>> Calls { get { return m_Calls ?? (m_Calls = new List<UnityAction<T0, T1>>()); } }
-
         public void Invoke(T0 arg0, T1 arg1)
         {
             InvokePersistent(new object[] { arg0, arg1 });
-            foreach (UnityAction<T0, T1> call in Calls.ToArray()) call(arg0, arg1);
         }
     }
 }
