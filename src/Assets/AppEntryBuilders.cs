@@ -9,15 +9,15 @@ using static BuildUtil;
 public static class AppEntryBuilders {
     [SceneBuilder("AppEntry")]
     static void AppEntryScene() {
-        GameObject root = Go("AppEntry", null, typeof(Canvas), typeof(AppEntry));
-        Add<Slider>(root.transform, "Slider");
+        GameObject root = NewObject("AppEntry", null, typeof(Canvas), typeof(AppEntry));
+        AddChild<Slider>(root.transform, "Slider");
     }
 
     [ResourceBuilder("GameEntry")]
     static GameObject GameEntry() {
-        GameObject go = Go("GameEntry", null, typeof(SnakeGameDelegate));
-        Set(go.GetComponent<BTGameDelegate>(), "mainGameStartSceneName", "MainGame");
-        Set(go.GetComponent<BTGameDelegate>(), "preloadEntires", new[] {
+        GameObject go = NewObject("GameEntry", null, typeof(SnakeGameDelegate));
+        SetField(go.GetComponent<BTGameDelegate>(), "mainGameStartSceneName", "MainGame");
+        SetField(go.GetComponent<BTGameDelegate>(), "preloadEntires", new[] {
             new BTGameDelegate.PreInstantiateEntry { resPath = "AdManager" },
             new BTGameDelegate.PreInstantiateEntry { resPath = "DreamloSocialPlatform" } });
         return go;
@@ -25,20 +25,20 @@ public static class AppEntryBuilders {
 
     [ResourceBuilder("AdManager")]
     static GameObject AdManagerPrefab() {
-        GameObject go = Go("AdManager", null, typeof(AdManager), typeof(BTAdsScript), typeof(InsertTypeAdHub),
+        GameObject go = NewObject("AdManager", null, typeof(AdManager), typeof(BTAdsScript), typeof(InsertTypeAdHub),
             typeof(HeyzapAdsScript), typeof(LocalAd));
-        Set(go.GetComponent<BTAdsScript>(), "btadsJsonUrl", Environment.GetEnvironmentVariable("BTADS_CONFIG_URL") ?? "");
+        SetField(go.GetComponent<BTAdsScript>(), "btadsJsonUrl", Environment.GetEnvironmentVariable("BTADS_CONFIG_URL") ?? "");
         go.GetComponent<HeyzapAdsScript>().adHubPriority = 10;
         StoreChannelInfo.Channel[] tapTap = { StoreChannelInfo.Channel.TapTap };
         go.GetComponent<LocalAd>().localAds = new[] {
-            new LocalAdEntry { adImage = Art("LocalAdApp"), androidPkgId = "com.example.snakepromo", supportedChannels = tapTap },
-            new LocalAdEntry { adImage = Art("LocalAdWeb"), url = "https://example.com/promo", supportedChannels = tapTap } };
+            new LocalAdEntry { adImage = BlankSprite("LocalAdApp"), androidPkgId = "com.example.snakepromo", supportedChannels = tapTap },
+            new LocalAdEntry { adImage = BlankSprite("LocalAdWeb"), url = "https://example.com/promo", supportedChannels = tapTap } };
         return go;
     }
 
     [ResourceBuilder("DreamloSocialPlatform")]
     static GameObject DreamloPrefab() {
-        GameObject go = Go("DreamloSocialPlatform", null, typeof(DreamloSocialPlatform));
+        GameObject go = NewObject("DreamloSocialPlatform", null, typeof(DreamloSocialPlatform));
         Board(go, GameAppConfig.DreamloLeaderboardIdTopScore, "Top Scores");
         Board(go, GameAppConfig.DreamloLeaderboardIdCombo, "Best Combos");
         go.GetComponent<DreamloSocialPlatform>().subPlatformImageEntries = new[] {
@@ -59,7 +59,7 @@ public static class AppEntryBuilders {
 
     [ResourceBuilder("BTServiceDBManager")]
     static GameObject DBManager() {
-        GameObject go = Go("BTServiceDBManager", null, typeof(SimpleSQLManager), typeof(RalveLia.BTServiceDBManager));
+        GameObject go = NewObject("BTServiceDBManager", null, typeof(SimpleSQLManager), typeof(RalveLia.BTServiceDBManager));
         go.GetComponent<SimpleSQLManager>().databaseFileName = "BTService.db";
         return go;
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public static class BuildUtil {
-    public static GameObject Go(string name, Transform parent, params Type[] components) {
+    public static GameObject NewObject(string name, Transform parent, params Type[] components) {
         GameObject go = new GameObject(name, components);
         if (parent != null) {
             go.transform.SetParent(parent, false);
@@ -13,19 +13,19 @@ public static class BuildUtil {
         return go;
     }
 
-    public static T Add<T>(Transform parent, string name) where T : Component {
-        return Go(name, parent).AddComponent<T>();
+    public static T AddChild<T>(Transform parent, string name) where T : Component {
+        return NewObject(name, parent).AddComponent<T>();
     }
 
-    public static Text Label(Transform parent, string name, string text = "") {
-        Text label = Add<Text>(parent, name);
+    public static Text AddLabel(Transform parent, string name, string text = "") {
+        Text label = AddChild<Text>(parent, name);
         label.text = text;
         return label;
     }
 
     /// <summary>A button whose click calls target.method (with a static argument when given).</summary>
-    public static Button Btn(Transform parent, string name, UnityEngine.Object target, string method, object argument = null) {
-        GameObject go = Go(name, parent, typeof(Image));
+    public static Button AddButton(Transform parent, string name, UnityEngine.Object target, string method, object argument = null) {
+        GameObject go = NewObject(name, parent, typeof(Image));
         Button button = go.AddComponent<Button>();
         if (target != null) {
             button.onClick.AddPersistentListener(target, method, argument);
@@ -33,11 +33,11 @@ public static class BuildUtil {
         return button;
     }
 
-    public static void Set(object target, string field, object value) {
+    public static void SetField(object target, string field, object value) {
         SerializedFields.Set(target, field, value);
     }
 
-    public static Sprite Art(string name) {
+    public static Sprite BlankSprite(string name) {
         Sprite sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
         sprite.name = name;
         return sprite;

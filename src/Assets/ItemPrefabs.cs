@@ -14,7 +14,7 @@ public static class ItemPrefabs {
 
     /// <summary>A named object with a renderer and its own placeholder material.</summary>
     public static GameObject Mesh(string name, Transform parent, Vector3 localPosition) {
-        GameObject go = Go(name, parent, typeof(MeshFilter), typeof(MeshRenderer));
+        GameObject go = NewObject(name, parent, typeof(MeshFilter), typeof(MeshRenderer));
         go.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = name };
         go.transform.localPosition = localPosition;
         return go;
@@ -36,20 +36,20 @@ public static class ItemPrefabs {
 
     [ResourceBuilder("Prefabs/Items/SnakeBall")]
     static GameObject SnakeBall() {
-        GameObject root = Go("SnakeBall", null);
+        GameObject root = NewObject("SnakeBall", null);
         GameObject ball = Mesh("Ball", root.transform, OnPipe(0));
         Hit(ball, "SnakeBall");
         SnakeBall snakeBall = root.AddComponent<SnakeBall>();
-        Set(snakeBall, "hpText", Add<TextMeshPro>(ball.transform, "HPText"));
-        Set(snakeBall, "ballColorRenderer", ball.GetComponent<MeshRenderer>());
-        Set(snakeBall, "eatSnakeBallAudioEffect", Clip("EatSnakeBall"));
+        SetField(snakeBall, "hpText", AddChild<TextMeshPro>(ball.transform, "HPText"));
+        SetField(snakeBall, "ballColorRenderer", ball.GetComponent<MeshRenderer>());
+        SetField(snakeBall, "eatSnakeBallAudioEffect", Clip("EatSnakeBall"));
         return root;
     }
 
     /// <summary>Five blocks, block i in column i (PieStageGenerate gives each its HP).</summary>
     [ResourceBuilder("Prefabs/Items/BlockRow")]
     static GameObject BlockRow() {
-        GameObject root = Go("BlockRow", null);
+        GameObject root = NewObject("BlockRow", null);
         for (int i = 0; i < 5; i++) {
             GameObject block = Mesh("Block (" + i + ")", root.transform, OnPipe((i - 2) * 37.44f));
             Hit(block, "Block");
@@ -64,13 +64,13 @@ public static class ItemPrefabs {
     /// <summary>The bodies sit half a column off the root's angle (BlackBoom turns column 0 to -93.6) and line up along z.</summary>
     [ResourceBuilder("Prefabs/Items/BlackBoom")]
     static GameObject BlackBoom() {
-        GameObject root = Go("BlackBoom", null);
+        GameObject root = NewObject("BlackBoom", null);
         for (int i = 0; i < 3; i++) {
             Hit(Mesh("BoomBody (" + i + ")", root.transform, OnPipe(18.72f) + new Vector3(0, 0, i * 1.5f)), "BlackBoom");
         }
         BlackBoom boom = root.AddComponent<BlackBoom>();
-        Set(boom, "explosionAudioEffect", Clip("BoomExplosion"));
-        Set(boom, "explosionPrefab", Resources.Load<GameObject>("Prefabs/Effects/Explosion"));
+        SetField(boom, "explosionAudioEffect", Clip("BoomExplosion"));
+        SetField(boom, "explosionPrefab", Resources.Load<GameObject>("Prefabs/Effects/Explosion"));
         return root;
     }
 
@@ -78,13 +78,13 @@ public static class ItemPrefabs {
     static GameObject SnakeBody() {
         GameObject root = Mesh("SnakeBody", null, Vector3.zero);
         SnakeBody body = root.AddComponent<SnakeBody>();
-        Set(body, "bodyRenderer", root.GetComponent<MeshRenderer>());
-        Set(body, "explosionPrefab", Resources.Load<GameObject>("Prefabs/Effects/Explosion"));
+        SetField(body, "bodyRenderer", root.GetComponent<MeshRenderer>());
+        SetField(body, "explosionPrefab", Resources.Load<GameObject>("Prefabs/Effects/Explosion"));
         return root;
     }
 
     [ResourceBuilder("Prefabs/Effects/Explosion")]
     static GameObject Explosion() {
-        return Go("Explosion", null, typeof(ParticleSystem));
+        return NewObject("Explosion", null, typeof(ParticleSystem));
     }
 }

@@ -10,34 +10,34 @@ using static BuildUtil;
 public static class MainGameScene {
     [SceneBuilder("MainGame")]
     static void Build() {
-        Go("GameController", null, typeof(GameController));
-        MainGameController game = Add<MainGameController>(null, "MainGameController");
-        Set(game, "mainCamera", Go("Main Camera", null, typeof(CameraShake)).transform);
+        NewObject("GameController", null, typeof(GameController));
+        MainGameController game = AddChild<MainGameController>(null, "MainGameController");
+        SetField(game, "mainCamera", NewObject("Main Camera", null, typeof(CameraShake)).transform);
 
-        ItemGeneratorsManager items = Add<ItemGeneratorsManager>(null, "ItemGeneratorsManager");
-        Set(items, "generators", new ItemGenerator[] {
+        ItemGeneratorsManager items = AddChild<ItemGeneratorsManager>(null, "ItemGeneratorsManager");
+        SetField(items, "generators", new ItemGenerator[] {
             Generator<SnakeBallItemGenerator>(items.transform, "Prefabs/Items/SnakeBall"),
             Generator<BlockItemGenerator>(items.transform, "Prefabs/Items/BlockRow"),
             Generator<BlackBoomItemGenerator>(items.transform, "Prefabs/Items/BlackBoom"),
         });
-        Set(game, "mItemsGeneratorManager", items);
+        SetField(game, "mItemsGeneratorManager", items);
 
-        Transform canvas = Go("Canvas", null, typeof(Canvas), typeof(CanvasScaler)).transform;
-        Text money = Label(canvas, "MoneyText");
+        Transform canvas = NewObject("Canvas", null, typeof(Canvas), typeof(CanvasScaler)).transform;
+        Text money = AddLabel(canvas, "MoneyText");
         money.gameObject.AddComponent<ObserveMoneyCountText>();
         money.gameObject.AddComponent<AudioSource>().clip = ItemPrefabs.Clip("Coins");
         game.homePanel = HomeScreen(canvas, game);
-        game.gameHUD = Add<GameHUD>(canvas, "GameHUD");
-        Set(game.gameHUD, "scoreText", Label(game.gameHUD.transform, "ScoreText", "0"));
+        game.gameHUD = AddChild<GameHUD>(canvas, "GameHUD");
+        SetField(game.gameHUD, "scoreText", AddLabel(game.gameHUD.transform, "ScoreText", "0"));
         game.gameOverPanel = GameOverScreen(canvas, money.gameObject);
-        Set(game, "skinPanel", SkinScreen(canvas));
-        Set(game, "unlockAlert", UnlockScreen(canvas));
+        SetField(game, "skinPanel", SkinScreen(canvas));
+        SetField(game, "unlockAlert", UnlockScreen(canvas));
 
-        InAppPurchaseNoAds noAds = Add<InAppPurchaseNoAds>(canvas, "InAppPurchaseNoAds");
-        Set(noAds, "IAPIdNoAds", "noads");
-        Set(noAds, "NOAdsIAPButtons", new[] { canvas.Find("HomePanel/TopButtons/NoAdsButton").gameObject });
-        Add<TryRateApp>(canvas, "TryRateApp");
-        Add<BGMStarter>(canvas, "BGMStarter").bgmClip = ItemPrefabs.Clip("BGM");
+        InAppPurchaseNoAds noAds = AddChild<InAppPurchaseNoAds>(canvas, "InAppPurchaseNoAds");
+        SetField(noAds, "IAPIdNoAds", "noads");
+        SetField(noAds, "NOAdsIAPButtons", new[] { canvas.Find("HomePanel/TopButtons/NoAdsButton").gameObject });
+        AddChild<TryRateApp>(canvas, "TryRateApp");
+        AddChild<BGMStarter>(canvas, "BGMStarter").bgmClip = ItemPrefabs.Clip("BGM");
     }
 
     /// <summary>A text the code fills through I2 terms with parameters.</summary>
@@ -48,62 +48,62 @@ public static class MainGameScene {
     }
 
     static T Generator<T>(Transform parent, string prefabPath) where T : ItemGenerator {
-        T generator = Add<T>(parent, typeof(T).Name);
-        Set(generator, "itemPrefab", Resources.Load<GameObject>(prefabPath));
+        T generator = AddChild<T>(parent, typeof(T).Name);
+        SetField(generator, "itemPrefab", Resources.Load<GameObject>(prefabPath));
         return generator;
     }
 
     static HomePanel HomeScreen(Transform canvas, MainGameController game) {
-        Transform t = Go("HomePanel", canvas, typeof(Animator)).transform;
+        Transform t = NewObject("HomePanel", canvas, typeof(Animator)).transform;
         HomePanel home = t.gameObject.AddComponent<HomePanel>();
-        home.tipsPanel = Add<TipsPanel>(t, "TipsPanel").gameObject;
-        home.startButton = Btn(t, "StartButton", home, "StartGame").gameObject;
+        home.tipsPanel = AddChild<TipsPanel>(t, "TipsPanel").gameObject;
+        home.startButton = AddButton(t, "StartButton", home, "StartGame").gameObject;
         home.startButton.AddComponent<StartGameButton>();
 
-        Transform top = Go("TopButtons", t).transform;
+        Transform top = NewObject("TopButtons", t).transform;
         home.topButtons = top.gameObject;
-        Btn(top, "SettingButton", home, "OnClickSetting");
-        Btn(top, "SkinButton", game, "OnClickSkins");
-        IAPButton noAds = Btn(top, "NoAdsButton", null, null).gameObject.AddComponent<IAPButton>();
+        AddButton(top, "SettingButton", home, "OnClickSetting");
+        AddButton(top, "SkinButton", game, "OnClickSkins");
+        IAPButton noAds = AddButton(top, "NoAdsButton", null, null).gameObject.AddComponent<IAPButton>();
         noAds.productId = "noads";
         noAds.onPurchaseComplete.AddPersistentListener(home, "OnIAPPurchased");
 
-        Transform bottom = Go("BottomButtons", t).transform;
+        Transform bottom = NewObject("BottomButtons", t).transform;
         home.bottomButtons = bottom.gameObject;
-        Button ballz = Btn(bottom, "BallzButton", null, null);
+        Button ballz = AddButton(bottom, "BallzButton", null, null);
         home.ballzButton = ballz.gameObject;
-        Label(Go("Badge", ballz.transform).transform, "Text");
+        AddLabel(NewObject("Badge", ballz.transform).transform, "Text");
 
-        GodModePanel god = Add<GodModePanel>(t, "GodModePanel");
-        Set(home, "godModePanel", god);
-        Set(home, "godmodeButton", Btn(t, "GodModeButton", null, null));
+        GodModePanel god = AddChild<GodModePanel>(t, "GodModePanel");
+        SetField(home, "godModePanel", god);
+        SetField(home, "godmodeButton", AddButton(t, "GodModeButton", null, null));
 
-        Transform settings = Go("SettingPanel", t).transform;
-        Set(home, "settingPanel", settings);
+        Transform settings = NewObject("SettingPanel", t).transform;
+        SetField(home, "settingPanel", settings);
         foreach (SoundButton.SoundButtonType type in System.Enum.GetValues(typeof(SoundButton.SoundButtonType))) {
-            Btn(settings, type + "Button", null, null).gameObject.AddComponent<SoundButton>().type = type;
+            AddButton(settings, type + "Button", null, null).gameObject.AddComponent<SoundButton>().type = type;
         }
-        IAPButton restore = Btn(settings, "RestoreButton", null, null).gameObject.AddComponent<IAPButton>();
+        IAPButton restore = AddButton(settings, "RestoreButton", null, null).gameObject.AddComponent<IAPButton>();
         restore.productId = "noads";
         restore.buttonType = IAPButton.ButtonType.Restore;
         restore.onPurchaseComplete.AddPersistentListener(home, "OnIAPPurchased");
-        Set(home, "restoreButton", restore);
+        SetField(home, "restoreButton", restore);
         return home;
     }
 
     static GameOverPanel GameOverScreen(Transform canvas, GameObject moneyLabel) {
-        Transform t = Go("GameOverPanel", canvas, typeof(AudioSource)).transform;
+        Transform t = NewObject("GameOverPanel", canvas, typeof(AudioSource)).transform;
         t.GetComponent<AudioSource>().clip = ItemPrefabs.Clip("GameOver");
         GameOverPanel panel = t.gameObject.AddComponent<GameOverPanel>();
-        panel.rankButton = Btn(t, "RankButton", panel, "OnClickRank");
-        panel.replayButton = Btn(t, "ReplayButton", panel, "OnClickReplay");
-        panel.shareButton = Btn(t, "ShareButton", panel, "OnClickShare");
-        panel.rateButton = Btn(t, "RateButton", panel, "OnClickRate");
-        panel.shareRewardMark = Go("RewardMark", panel.shareButton.transform);
-        panel.rateRewardMark = Go("RewardMark", panel.rateButton.transform);
-        panel.scoreText = Label(Btn(t, "ScoreButton", panel, "OnClickScore").transform, "ScoreText");
-        panel.topScoreText = Label(t, "TopScoreText");
-        panel.newRecordLabel = Label(t, "NewRecordLabel", "New record").gameObject;
+        panel.rankButton = AddButton(t, "RankButton", panel, "OnClickRank");
+        panel.replayButton = AddButton(t, "ReplayButton", panel, "OnClickReplay");
+        panel.shareButton = AddButton(t, "ShareButton", panel, "OnClickShare");
+        panel.rateButton = AddButton(t, "RateButton", panel, "OnClickRate");
+        panel.shareRewardMark = NewObject("RewardMark", panel.shareButton.transform);
+        panel.rateRewardMark = NewObject("RewardMark", panel.rateButton.transform);
+        panel.scoreText = AddLabel(AddButton(t, "ScoreButton", panel, "OnClickScore").transform, "ScoreText");
+        panel.topScoreText = AddLabel(t, "TopScoreText");
+        panel.newRecordLabel = AddLabel(t, "NewRecordLabel", "New record").gameObject;
         panel.moneyLabel = moneyLabel;
         panel.enabledReward = true;
         return panel;
@@ -112,15 +112,15 @@ public static class MainGameScene {
     /// <summary>Balls: the default unlocked, then locked by money, a round score and a number of rounds; stages:
     /// the default and one locked by money.</summary>
     static SkinPanel SkinScreen(Transform canvas) {
-        Transform t = Go("SkinPanel", canvas).transform;
+        Transform t = NewObject("SkinPanel", canvas).transform;
         SkinPanel panel = t.gameObject.AddComponent<SkinPanel>();
         panel.navBalls = Tab(t, "BallsTab", panel, "OnClickBalls");
         panel.navStages = Tab(t, "StagesTab", panel, "OnClickStages");
         panel.navButtonSelectedColor = Color.white;
         panel.navButtonNormalColor = Color.gray;
-        panel.skinText = Loc(Label(t, "TitleText"));
-        Btn(t, "CloseButton", panel, "ClosePanel");
-        Transform content = Go("SkinItems", t).transform;
+        panel.skinText = Loc(AddLabel(t, "TitleText"));
+        AddButton(t, "CloseButton", panel, "ClosePanel");
+        Transform content = NewObject("SkinItems", t).transform;
         panel.skinItemsContent = content.gameObject;
         panel.ballsContent = Collection(content, "BallsContent");
         panel.stagesContent = Collection(content, "StagesContent");
@@ -135,14 +135,14 @@ public static class MainGameScene {
     }
 
     static GameObject Tab(Transform parent, string name, SkinPanel panel, string method) {
-        Button tab = Btn(parent, name, panel, method);
-        Add<Image>(tab.transform, "UnderLine");
-        Label(tab.transform, "Text", name);
+        Button tab = AddButton(parent, name, panel, method);
+        AddChild<Image>(tab.transform, "UnderLine");
+        AddLabel(tab.transform, "Text", name);
         return tab.gameObject;
     }
 
     static GameObject Collection(Transform parent, string name) {
-        SkinCollectionView view = Add<SkinCollectionView>(parent, name);
+        SkinCollectionView view = AddChild<SkinCollectionView>(parent, name);
         view.contentView = view.gameObject;
         view.itemSelection = SkinCollectionView.ItemSelection.Single;
         return view.gameObject;
@@ -150,31 +150,31 @@ public static class MainGameScene {
 
     /// <summary>An item named after its prefab: a button with Checked, the lock labels and a preview.</summary>
     static void Skin<T>(GameObject content, string prefabPath, GameSkinItemBase.LockState lockState, string lockInfo) where T : GameSkinItemBase {
-        Button button = Btn(content.transform, prefabPath.Substring(prefabPath.LastIndexOf('/') + 1), null, null);
+        Button button = AddButton(content.transform, prefabPath.Substring(prefabPath.LastIndexOf('/') + 1), null, null);
         button.gameObject.AddComponent<SkinItem>();
         T item = button.gameObject.AddComponent<T>();
-        Set(item, "skinPrefabResPath", prefabPath);
-        Set(item, "lockState", lockState);
-        Set(item, "lockInfo", lockInfo);
-        Set(item, "borderNormalColor", Color.white);
-        Set(item, "borderFlashingColor", Color.yellow);
-        Go("Checked", button.transform);
-        Label(button.transform, "LockLabelMoney", lockInfo);
-        Go("LockLabelLocked", button.transform);
-        Add<SkinItemPreview>(button.transform, "Preview");
+        SetField(item, "skinPrefabResPath", prefabPath);
+        SetField(item, "lockState", lockState);
+        SetField(item, "lockInfo", lockInfo);
+        SetField(item, "borderNormalColor", Color.white);
+        SetField(item, "borderFlashingColor", Color.yellow);
+        NewObject("Checked", button.transform);
+        AddLabel(button.transform, "LockLabelMoney", lockInfo);
+        NewObject("LockLabelLocked", button.transform);
+        AddChild<SkinItemPreview>(button.transform, "Preview");
     }
 
     static UnlockAlert UnlockScreen(Transform canvas) {
-        Transform t = Go("UnlockAlert", canvas).transform;
+        Transform t = NewObject("UnlockAlert", canvas).transform;
         UnlockAlert alert = t.gameObject.AddComponent<UnlockAlert>();
-        Transform panel = Go("Panel", t).transform;
-        Set(alert, "panel", panel);
-        Set(alert, "skinContainer", Go("SkinContainer", panel).transform);
-        Set(alert, "tipsText", Loc(Label(panel, "TipsText")));
-        Set(alert, "progressTipsText", Label(panel, "ProgressText"));
-        Set(alert, "lockMarks", new[] { MarkNames.LockMark, MarkNames.MoneyMark, MarkNames.AdMark, MarkNames.GameMark }
-            .Select(name => Go(name, panel)).ToArray());
-        Set(alert, "unlockButtons", new[] {
+        Transform panel = NewObject("Panel", t).transform;
+        SetField(alert, "panel", panel);
+        SetField(alert, "skinContainer", NewObject("SkinContainer", panel).transform);
+        SetField(alert, "tipsText", Loc(AddLabel(panel, "TipsText")));
+        SetField(alert, "progressTipsText", AddLabel(panel, "ProgressText"));
+        SetField(alert, "lockMarks", new[] { MarkNames.LockMark, MarkNames.MoneyMark, MarkNames.AdMark, MarkNames.GameMark }
+            .Select(name => NewObject(name, panel)).ToArray());
+        SetField(alert, "unlockButtons", new[] {
             Choice(panel, ButtonNames.UnlockButton, alert, "OnClickUnlock"),
             Choice(panel, ButtonNames.PurchaseButton, alert, "OnPurchase"),
             Choice(panel, ButtonNames.PlayVideoButton, alert, "OnPlayVideoAd"),
@@ -182,15 +182,15 @@ public static class MainGameScene {
             Choice(panel, ButtonNames.ShareButton, alert, "OnClickShare"),
             Choice(panel, ButtonNames.OKButton, alert, "OnClose"),
         });
-        Btn(panel, "CloseButton", alert, "OnClose");
-        Set(alert, "unlockEffect", ItemPrefabs.Clip("Unlock"));
+        AddButton(panel, "CloseButton", alert, "OnClose");
+        SetField(alert, "unlockEffect", ItemPrefabs.Clip("Unlock"));
         t.gameObject.SetActive(false);
         return alert;
     }
 
     static GameObject Choice(Transform parent, string name, UnlockAlert alert, string method) {
-        Button button = Btn(parent, name, alert, method);
-        Loc(Label(button.transform, "Text", name));
+        Button button = AddButton(parent, name, alert, method);
+        Loc(AddLabel(button.transform, "Text", name));
         return button.gameObject;
     }
 }

@@ -20,17 +20,17 @@ public static class PlayerPrefabs {
 
     /// <summary>Movement and steering stay off until MainGameController.Play turns them on.</summary>
     static GameObject Player(string name) {
-        GameObject root = Go(name, null, typeof(PlayerBase));
+        GameObject root = NewObject(name, null, typeof(PlayerBase));
         PlayerMovement movement = root.AddComponent<PlayerMovement>();
         movement.enabled = false;
         SplineController controller = root.AddComponent<SplineController>();
         controller.OnControlPointReached.AddPersistentListener(movement, "OnReachControlPointOfSpline");
         controller.OnEndReached.AddPersistentListener(movement, "OnReachEndPointOfSpline");
         PlayerSpeedChanger speed = root.AddComponent<PlayerSpeedChanger>();
-        Set(speed, "scoreLevel", new[] { 20, 50, 100, 150, 200, 300 });
-        Set(speed, "playerMovement", movement);
+        SetField(speed, "scoreLevel", new[] { 20, 50, 100, 150, 200, 300 });
+        SetField(speed, "playerMovement", movement);
 
-        RotatePlayer rotate = Add<RotatePlayer>(root.transform, "RotatePlayer");
+        RotatePlayer rotate = AddChild<RotatePlayer>(root.transform, "RotatePlayer");
         rotate.enabled = false;
         GameObject head = ItemPrefabs.Mesh("SnakeHead", rotate.transform, ItemPrefabs.OnPipe(0));
         SphereCollider collider = head.AddComponent<SphereCollider>();
@@ -39,14 +39,14 @@ public static class PlayerPrefabs {
         AudioSource explosionAudio = head.AddComponent<AudioSource>();
         explosionAudio.clip = ItemPrefabs.Clip("SnakeBodyExplosion");
         SnakeHead snakeHead = head.AddComponent<SnakeHead>();
-        Set(snakeHead, "snakeBodyPrefab", Resources.Load<GameObject>("Prefabs/Items/SnakeBody"));
-        Set(snakeHead, "hpText", Add<TextMeshPro>(head.transform, "HPText"));
-        Set(snakeHead, "snakeBodyExplosionAudioEffect", explosionAudio);
-        Set(snakeHead, "blockExplosionEffectPrefab", Resources.Load<GameObject>("Prefabs/Effects/Explosion"));
+        SetField(snakeHead, "snakeBodyPrefab", Resources.Load<GameObject>("Prefabs/Items/SnakeBody"));
+        SetField(snakeHead, "hpText", AddChild<TextMeshPro>(head.transform, "HPText"));
+        SetField(snakeHead, "snakeBodyExplosionAudioEffect", explosionAudio);
+        SetField(snakeHead, "blockExplosionEffectPrefab", Resources.Load<GameObject>("Prefabs/Effects/Explosion"));
 
-        GameObject blocking = Go("BlockingEffect", head.transform, typeof(ParticleSystem), typeof(AudioSource));
+        GameObject blocking = NewObject("BlockingEffect", head.transform, typeof(ParticleSystem), typeof(AudioSource));
         blocking.GetComponent<AudioSource>().clip = ItemPrefabs.Clip("BreakBlock");
-        Set(blocking.AddComponent<SnakeBlockingEffect>(), "breakBlockAudioEffect", blocking.GetComponent<AudioSource>());
+        SetField(blocking.AddComponent<SnakeBlockingEffect>(), "breakBlockAudioEffect", blocking.GetComponent<AudioSource>());
         return root;
     }
 }

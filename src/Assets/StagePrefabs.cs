@@ -16,7 +16,7 @@ public static class StagePrefabs {
     static GameObject PipeRoad() { return Road("PipeRoad", null); }
 
     static GameObject Stage(string name) {
-        GameObject root = Go(name, null, typeof(Stage));
+        GameObject root = NewObject(name, null, typeof(Stage));
         RoadManager roads = root.AddComponent<RoadManager>();
         roads.roadPrefab = Resources.Load<GameObject>("Prefabs/Roads/PipeRoad");
         Road("Road", root.transform);
@@ -25,9 +25,9 @@ public static class StagePrefabs {
 
     /// <summary>100 units long, a control point every 25.</summary>
     static GameObject Road(string name, Transform parent) {
-        GameObject road = Go(name, parent, typeof(CurvySpline));
+        GameObject road = NewObject(name, parent, typeof(CurvySpline));
         for (int i = 0; i <= 4; i++) {
-            Go("CP" + i, road.transform, typeof(CurvySplineSegment)).transform.localPosition = new Vector3(0, 0, i * 25);
+            NewObject("CP" + i, road.transform, typeof(CurvySplineSegment)).transform.localPosition = new Vector3(0, 0, i * 25);
         }
         road.AddComponent<PipeRoadSpline>();
         return road;
