@@ -339,12 +339,13 @@ public class BTAdsGithubVideoAdClient : IBTAdsProvider
     }
 
     /// <summary>
-    /// The ready content is kept across calls, so a new candidate must beat it on Priority to
-    /// replace it.
+    /// Each call chooses again among the contents that are not limited, so a content that has
+    /// reached its limit gives way to the next one.
     /// </summary>
     void PrepareReadyAdContent()
     {
         if (adsConfig == null || adsConfig.VideoAdContents == null) { return; }
+        readyVideoAdContent = null;
         foreach (var adContent in adsConfig.VideoAdContents)
         {
             if (!string.IsNullOrEmpty(adContent.VideoUrl))

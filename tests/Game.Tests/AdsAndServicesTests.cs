@@ -141,7 +141,7 @@ public class AdsAndServicesTests : GameTest {
             Content("NoPackage", 6, "") + "," +
             Content("Spaced", 5, "com.example.spaced", ",'IntervalLimit':'2h'") + "," +
             Content("Chosen", 3, "com.example.chosen", ",'Limit':'1/30m','IntervalLimit':'50m'") + "," +
-            Content("Lower", 2, "com.example.lower") + "],'Placements':[" +
+            Content("Lower", 2, "com.example.lower", ",'Limit':'1/1d'") + "],'Placements':[" +
             "{'PlacementId':'Daily','Limit':'2/1d'},{'PlacementId':'Hourly','Limit':'2/1h'}," +
             "{'PlacementId':'Gap','IntervalLimit':'3h'},{'PlacementId':'GapSec','IntervalLimit':'7200s'}," +
             "{'PlacementId':'GapTicks','IntervalLimit':'" + TimeSpan.FromHours(3).Ticks + "t'}," +
@@ -163,10 +163,19 @@ public class AdsAndServicesTests : GameTest {
         Assert.Equal("Chosen", ads.GetPlacement("Hourly").GetAdContent().ContentId);
         var loaded = new[] { "Daily", "Hourly", "Gap", "GapSec", "GapTicks", "Odd", "Missing" }.Where(ads.IsAdLoaded);
         Assert.Equal(new[] { "Hourly", "GapSec", "Odd" }, loaded);
-        Assert.True(AdManager.Instance.ShowBTAdsVideoAd("Hourly"));
-        Assert.True(IsShown("BTAdsVideoAd"));
         AdManager.IsNoAdVersion = true;
         Assert.False(AdManager.Instance.ShowBTAdsVideoAd("Odd"));
+        AdManager.IsNoAdVersion = false;
+
+        // A show that reaches a content's limit hands the placement to the next content in the
+        // same run, and to none when all are limited.
+        foreach (string next in new[] { "Lower", null }) {
+            Assert.True(AdManager.Instance.ShowBTAdsVideoAd("Hourly"));
+            Engine.Run(4);
+            Click("BTAdsVideoAd/AdPanel/CloseButton", 1);
+            Assert.Equal(next, ads.GetPlacement("Hourly").GetAdContent()?.ContentId);
+        }
+        Assert.False(ads.IsAdLoaded("Odd"));
         AssertNoException();
     }
 
