@@ -46,7 +46,7 @@ public static class ItemPrefabs {
         return root;
     }
 
-    /// <summary>Five blocks, block i in column i (PieStageGenerate gives each its HP).</summary>
+    /// <summary>Five blocks, block i in column i (PieStageGenerate gives each its HP, shown by its HPText).</summary>
     [ResourceBuilder("Prefabs/Items/BlockRow")]
     static GameObject BlockRow() {
         GameObject root = NewObject("BlockRow", null);
@@ -56,6 +56,7 @@ public static class ItemPrefabs {
             block.AddComponent<Block>();
             block.AddComponent<ColorRenderer>();
             block.AddComponent<BlockCoin>();
+            AddChild<TextMeshPro>(block.transform, "HPText").gameObject.AddComponent<BlockHPText>();
         }
         root.AddComponent<PieStageGenerate>();
         return root;

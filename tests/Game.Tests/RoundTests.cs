@@ -44,6 +44,10 @@ public class RoundTests : GameTest {
         Engine.Step();
     }
 
+    static TMPro.TextMeshPro HPText(Block block) {
+        return block.GetComponentInChildren<TMPro.TextMeshPro>();
+    }
+
     static dreamloLeaderBoard.Score[] Board() {
         dreamloLeaderBoard board = Object.FindObjectsOfType<dreamloLeaderBoard>().First(b => b.publicCode == GameAppConfig.DreamloLeaderboardIdTopScore);
         board.LoadScores();
@@ -124,12 +128,14 @@ public class RoundTests : GameTest {
         Block[] wall = Place<BlockItemGenerator>(50, 5, 5, 5, 5, 5).GetComponentsInChildren<Block>();
         ParticleSystem effect = Head.GetComponentInChildren<ParticleSystem>();
         PlayerMovement player = Player;
+        Assert.Equal("22", HPText(row[2]).text);
         Assert.True(RunUntil(() => SnakeHead.Score == 5, 5));
         float z = player.transform.position.z;
         Assert.True(effect.isPlaying);
         Assert.True(RunUntil(() => SnakeHead.Score == 20, 5));
         Assert.Equal(z, player.transform.position.z);
         Assert.Equal(2, row[2].HP);
+        Assert.Equal("2", HPText(row[2]).text);
         Assert.Equal(5, Head.SnakeBodyCount);
         Assert.Equal("20", TextOf("Canvas/GameHUD/ScoreText"));
         Assert.Equal(15f, player.speed);
@@ -139,6 +145,8 @@ public class RoundTests : GameTest {
         Assert.Equal(3, Head.SnakeBodyCount);
         Assert.False(row[2].GetComponent<Renderer>().enabled);
         Assert.False(row[2].GetComponent<Collider>().enabled);
+        Assert.False(HPText(row[2]).enabled);
+        Assert.True(HPText(row[1]).enabled);
         Assert.True(row[1].GetComponent<Renderer>().enabled);
         Assert.Equal(new[] { 4, 4, 4, 4 }, new[] { row[0].HP, row[1].HP, row[3].HP, row[4].HP });
         Assert.True(player.transform.position.z > z, "moving on");
