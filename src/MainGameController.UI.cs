@@ -1,4 +1,7 @@
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public partial class MainGameController : SnakeGameController
 {
@@ -18,11 +21,20 @@ public partial class MainGameController : SnakeGameController
     }
 
     /// <summary>
-    /// The home screen's skins button opens the skin panel through this.
+    /// The home screen's skins button opens the skin panel through this. A player or stage chosen
+    /// there is made by reloading the scene when the panel closes.
     /// </summary>
     public void OnClickSkins()
     {
-        skinPanel.ShowPanel();
+        string playerName = CachedPlayerName;
+        string stageName = CachedStageName;
+        skinPanel.ShowPanel(() =>
+        {
+            if (playerName != CachedPlayerName || stageName != CachedStageName)
+            {
+                SceneManager.LoadScene(gameObject.scene.name);
+            }
+        });
     }
 
     private void SkinPanel_onLockedSkinItemClick(SkinPanel sender, GameSkinItemBase skinItem)

@@ -109,8 +109,10 @@ public static class MainGameScene {
         return panel;
     }
 
-    /// <summary>Balls: the default unlocked, then locked by money, a round score and a number of rounds; stages:
-    /// the default and one locked by money.</summary>
+    /// <summary>The share icons a share-locked skin can name, each with its mark in the unlock popup.</summary>
+    static readonly string[] ShareIcons = { "Facebook", "Twitter" };
+
+    /// <summary>The default ball and stage unlocked, then one skin for each lock kind.</summary>
     static SkinPanel SkinScreen(Transform canvas) {
         Transform t = NewObject("SkinPanel", canvas).transform;
         SkinPanel panel = t.gameObject.AddComponent<SkinPanel>();
@@ -128,8 +130,17 @@ public static class MainGameScene {
         Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerBlue", GameSkinItemBase.LockState.Money, "100");
         Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerRed", GameSkinItemBase.LockState.RoundTopScore, "50");
         Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerGreen", GameSkinItemBase.LockState.TotalRounds, "5");
+        Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerYellow", GameSkinItemBase.LockState.VideoAd, null);
+        Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerPurple", GameSkinItemBase.LockState.TotalScore, "500");
+        Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerOrange", GameSkinItemBase.LockState.DownloadGame,
+            "{\"apkBundleId\":\"com.example.pipegame\",\"tapUrl\":\"https://example.com/pipegame\"}");
+        Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerPink", GameSkinItemBase.LockState.ShareToSns, "Twitter");
+        Skin<BallSkinItem>(panel.ballsContent, "Prefabs/Players/PlayerGold", GameSkinItemBase.LockState.UnlockSkinItems, "Player:3");
         Skin<StageSkinItem>(panel.stagesContent, "Prefabs/Stages/StageDefault", GameSkinItemBase.LockState.Unlocked, null);
         Skin<StageSkinItem>(panel.stagesContent, "Prefabs/Stages/StageNight", GameSkinItemBase.LockState.Money, "200");
+        Skin<StageSkinItem>(panel.stagesContent, "Prefabs/Stages/StageDesert", GameSkinItemBase.LockState.AppLaunchedDays, "3");
+        Skin<StageSkinItem>(panel.stagesContent, "Prefabs/Stages/StageSnow", GameSkinItemBase.LockState.AppContinuousLaunchDays, "3");
+        Skin<StageSkinItem>(panel.stagesContent, "Prefabs/Stages/StageSpace", GameSkinItemBase.LockState.AgeOfPlayerDays, "7");
         t.gameObject.SetActive(false);
         return panel;
     }
@@ -148,7 +159,8 @@ public static class MainGameScene {
         return view.gameObject;
     }
 
-    /// <summary>An item named after its prefab: a button with Checked, the lock labels and a preview.</summary>
+    /// <summary>An item named after its prefab: a button with Checked, the lock labels (a share-locked one also its
+    /// share icons) and a preview.</summary>
     static void Skin<T>(GameObject content, string prefabPath, GameSkinItemBase.LockState lockState, string lockInfo) where T : GameSkinItemBase {
         Button button = AddButton(content.transform, prefabPath.Substring(prefabPath.LastIndexOf('/') + 1), null, null);
         button.gameObject.AddComponent<SkinItem>();
@@ -161,6 +173,12 @@ public static class MainGameScene {
         NewObject("Checked", button.transform);
         AddLabel(button.transform, "LockLabelMoney", lockInfo);
         NewObject("LockLabelLocked", button.transform);
+        if (lockState == GameSkinItemBase.LockState.ShareToSns) {
+            Transform share = AddChild<LockLabelShareToSns>(button.transform, "LockLabelShareToSns").transform;
+            foreach (string icon in ShareIcons) {
+                NewObject(icon, share);
+            }
+        }
         AddChild<SkinItemPreview>(button.transform, "Preview");
     }
 
@@ -173,7 +191,7 @@ public static class MainGameScene {
         SetField(alert, "tipsText", Loc(AddLabel(panel, "TipsText")));
         SetField(alert, "progressTipsText", AddLabel(panel, "ProgressText"));
         SetField(alert, "lockMarks", new[] { MarkNames.LockMark, MarkNames.MoneyMark, MarkNames.AdMark, MarkNames.GameMark }
-            .Select(name => NewObject(name, panel)).ToArray());
+            .Concat(ShareIcons.Select(icon => "ShareMark_" + icon)).Select(name => NewObject(name, panel)).ToArray());
         SetField(alert, "unlockButtons", new[] {
             Choice(panel, ButtonNames.UnlockButton, alert, "OnClickUnlock"),
             Choice(panel, ButtonNames.PurchaseButton, alert, "OnPurchase"),

@@ -18,6 +18,21 @@ public static class PlayerPrefabs {
     [ResourceBuilder("Prefabs/Players/PlayerGreen")]
     static GameObject PlayerGreen() { return Player("PlayerGreen"); }
 
+    [ResourceBuilder("Prefabs/Players/PlayerYellow")]
+    static GameObject PlayerYellow() { return Player("PlayerYellow"); }
+
+    [ResourceBuilder("Prefabs/Players/PlayerPurple")]
+    static GameObject PlayerPurple() { return Player("PlayerPurple"); }
+
+    [ResourceBuilder("Prefabs/Players/PlayerOrange")]
+    static GameObject PlayerOrange() { return Player("PlayerOrange"); }
+
+    [ResourceBuilder("Prefabs/Players/PlayerPink")]
+    static GameObject PlayerPink() { return Player("PlayerPink"); }
+
+    [ResourceBuilder("Prefabs/Players/PlayerGold")]
+    static GameObject PlayerGold() { return Player("PlayerGold"); }
+
     /// <summary>Movement and steering stay off until MainGameController.Play turns them on.</summary>
     static GameObject Player(string name) {
         GameObject root = NewObject(name, null, typeof(PlayerBase));

@@ -11,6 +11,15 @@ public static class StagePrefabs {
     [ResourceBuilder("Prefabs/Stages/StageNight")]
     static GameObject StageNight() { return Stage("StageNight"); }
 
+    [ResourceBuilder("Prefabs/Stages/StageDesert")]
+    static GameObject StageDesert() { return Stage("StageDesert"); }
+
+    [ResourceBuilder("Prefabs/Stages/StageSnow")]
+    static GameObject StageSnow() { return Stage("StageSnow"); }
+
+    [ResourceBuilder("Prefabs/Stages/StageSpace")]
+    static GameObject StageSpace() { return Stage("StageSpace"); }
+
     /// <summary>The piece RoadManager copies to make the endless road.</summary>
     [ResourceBuilder("Prefabs/Roads/PipeRoad")]
     static GameObject PipeRoad() { return Road("PipeRoad", null); }

@@ -39,16 +39,13 @@ public class SkinsAndDataTests : GameTest {
     /// <summary>The shown buttons and marks of the unlock popup, e.g. "LockMark,OKButton".</summary>
     static string AlertChoice() {
         return string.Join(",", Find(Alert.TrimEnd('/')).transform.Cast<Transform>()
-            .Where(t => t.gameObject.activeSelf && (t.name.EndsWith("Mark") || t.name.EndsWith("Button") && t.name != "CloseButton"))
+            .Where(t => t.gameObject.activeSelf && (t.name.Contains("Mark") || t.name.EndsWith("Button") && t.name != "CloseButton"))
             .Select(t => t.name));
     }
 
-    /// <summary>Locks PlayerGreen as the inspector would and clicks it; returns the popup's choice.</summary>
-    static string ShowLocked(Lock state, string info) {
-        GameSkinItemBase item = Item("PlayerGreen");
-        SerializedFields.Set(item, "lockInfo", info);
-        item.SkinLockState = state;
-        Click(Balls + "PlayerGreen", 0.3f);
+    /// <summary>Clicks the locked skin at path; returns the popup's choice.</summary>
+    static string ShowLocked(string path) {
+        Click(path, 0.3f);
         return AlertChoice();
     }
 
@@ -73,9 +70,9 @@ public class SkinsAndDataTests : GameTest {
     public void SkinsBuyingASkinSelectsItForTheNextRoundAndTheUnlockPersists() {
         Launch();
         Click("Canvas/HomePanel/TopButtons/SkinButton");
-        Assert.Equal("Unlocked 1/4", TextOf(Skins + "TitleText"));
+        Assert.Equal("Unlocked 1/9", TextOf(Skins + "TitleText"));
         Click(Skins + "StagesTab");
-        Assert.Equal("Unlocked 1/2", TextOf(Skins + "TitleText"));
+        Assert.Equal("Unlocked 1/5", TextOf(Skins + "TitleText"));
         Assert.True(IsShown(Skins + "SkinItems/StagesContent/StageNight/LockLabelMoney"));
         Click(Skins + "BallsTab");
         Assert.True(IsShown(Balls + "PlayerDefault/Checked"));
@@ -93,22 +90,32 @@ public class SkinsAndDataTests : GameTest {
         Click(Alert + "PurchaseButton", 0.3f);
         Assert.False(IsShown("Canvas/UnlockAlert"));
         Assert.Equal(30, PlayerWarehouse.PlayerMoney);
-        Assert.Equal("Unlocked 2/4", TextOf(Skins + "TitleText"));
+        Assert.Equal("Unlocked 2/9", TextOf(Skins + "TitleText"));
         Assert.False(IsShown(Balls + "PlayerBlue/LockLabelMoney"));
         Assert.True(IsShown(Balls + "PlayerBlue/Checked"));
         Assert.False(IsShown(Balls + "PlayerDefault/Checked"));
         // The tabs were switched three times: the unlock is still reported once.
         Assert.Single(log, line => line.Contains("UnlockSkin"));
-        Click(Skins + "CloseButton");
+
+        // Closing the panel makes the chosen skin, so the round started next plays it.
+        Click(Skins + "CloseButton", 0.5f);
         Assert.False(IsShown("Canvas/SkinPanel"));
+        Click("Canvas/HomePanel/StartButton");
+        Assert.Equal(GameController.GameState.Gaming, GameController.Instance.State);
+        Assert.Equal("PlayerBlue(Clone)", GameController.Instance.player.name);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerBase>());
         AssertNoException();
 
         Restart();
         Assert.Equal("PlayerBlue(Clone)", GameController.Instance.player.name);
         Click("Canvas/HomePanel/TopButtons/SkinButton");
-        Assert.Equal("Unlocked 2/4", TextOf(Skins + "TitleText"));
+        Assert.Equal("Unlocked 2/9", TextOf(Skins + "TitleText"));
         Click(Balls + "PlayerBlue");
         Assert.False(IsShown("Canvas/UnlockAlert"));
+        // Closing without a change keeps the scene.
+        PlayerBase player = GameController.Instance.player;
+        Click(Skins + "CloseButton", 0.5f);
+        Assert.Same(player, GameController.Instance.player);
     }
 
     // ---- job 6: leaderboard ----
@@ -195,44 +202,52 @@ public class SkinsAndDataTests : GameTest {
         Click(Alert + "UnlockButton", 0.3f);
         Assert.True(PlayerWarehouse.IsSkinUnlocked("PlayerRed"));
         Assert.True(IsShown(Balls + "PlayerRed/Checked"));
-        Assert.Equal("Unlocked 2/4", TextOf(Skins + "TitleText"));
-
-        var tasks = new (Lock state, Action<int> set, string tips)[] {
-            (Lock.TotalScore, v => PlayerWarehouse.PlayerTotalScore = v, "Score 7 points in total to get this skin"),
-            (Lock.TotalRounds, v => PlayerWarehouse.TotalGamePlayRounds = v, "Play 7 rounds to get this skin"),
-            (Lock.AppLaunchedDays, v => GameInfo.TotalLaunchedDays = v, "Play on 7 different days to get this skin"),
-            (Lock.AppContinuousLaunchDays, v => GameInfo.ContinuousLaunchedDays = v, "Play 7 days in a row to get this skin"),
-        };
-        foreach (var task in tasks) {
-            task.set(6);
-            Assert.Equal("LockMark,OKButton", ShowLocked(task.state, "7"));
-            Assert.Equal("6/7", TextOf(Alert + "ProgressText"));
-            Assert.Equal(task.tips, TextOf(Alert + "TipsText"));
-            CloseAlert();
-            task.set(7);
-            Assert.Equal("LockMark,UnlockButton", ShowLocked(task.state, "7"));
-            CloseAlert();
-        }
-
-        // Days since the first launch (today): one short is "tomorrow", more counts the days.
-        Assert.Equal("LockMark,OKButton", ShowLocked(Lock.AgeOfPlayerDays, "1"));
-        Assert.Equal("Come back tomorrow to get this skin", TextOf(Alert + "TipsText"));
-        CloseAlert();
-        ShowLocked(Lock.AgeOfPlayerDays, "3");
-        Assert.Equal("Come back in 3 days to get this skin", TextOf(Alert + "TipsText"));
-        CloseAlert();
-        Assert.Equal("LockMark,UnlockButton", ShowLocked(Lock.AgeOfPlayerDays, "0"));
-        CloseAlert();
+        Assert.Equal("Unlocked 2/9", TextOf(Skins + "TitleText"));
 
         // Unlocked ball skins: the default one counts, and so does PlayerRed recorded above.
-        Assert.Equal("LockMark,OKButton", ShowLocked(Lock.UnlockSkinItems, "Player:3"));
+        Assert.Equal("LockMark,OKButton", ShowLocked(Balls + "PlayerGold"));
         Assert.Equal("2/3", TextOf(Alert + "ProgressText"));
         Assert.Equal("Unlock 3 ball skins to get this skin", TextOf(Alert + "TipsText"));
         CloseAlert();
-        Assert.Equal("LockMark,UnlockButton", ShowLocked(Lock.UnlockSkinItems, "Player:2"));
+
+        const string stages = Skins + "SkinItems/StagesContent/";
+        var tasks = new (string skin, int num, Action<int> set, string tips)[] {
+            (Balls + "PlayerPurple", 500, v => PlayerWarehouse.PlayerTotalScore = v, "Score 500 points in total to get this skin"),
+            (Balls + "PlayerGreen", 5, v => PlayerWarehouse.TotalGamePlayRounds = v, "Play 5 rounds to get this skin"),
+            (stages + "StageDesert", 3, v => GameInfo.TotalLaunchedDays = v, "Play on 3 different days to get this skin"),
+            (stages + "StageSnow", 3, v => GameInfo.ContinuousLaunchedDays = v, "Play 3 days in a row to get this skin"),
+        };
+        foreach (var task in tasks) {
+            Click(task.skin.StartsWith(Balls) ? Skins + "BallsTab" : Skins + "StagesTab");
+            task.set(task.num - 1);
+            Assert.Equal("LockMark,OKButton", ShowLocked(task.skin));
+            Assert.Equal(task.num - 1 + "/" + task.num, TextOf(Alert + "ProgressText"));
+            Assert.Equal(task.tips, TextOf(Alert + "TipsText"));
+            CloseAlert();
+            task.set(task.num);
+            Assert.Equal("LockMark,UnlockButton", ShowLocked(task.skin));
+            Click(Alert + "UnlockButton", 0.3f);
+        }
+        Assert.Equal("Unlocked 3/5", TextOf(Skins + "TitleText"));
+
+        // Days since the first launch: seven are asked; one short is "tomorrow", more counts the days.
+        Assert.Equal("LockMark,OKButton", ShowLocked(stages + "StageSpace"));
+        Assert.Equal("Come back in 7 days to get this skin", TextOf(Alert + "TipsText"));
+        CloseAlert();
+        GameInfo.FirstLaunchDateTime = DateTime.Now.AddDays(-6);
+        ShowLocked(stages + "StageSpace");
+        Assert.Equal("Come back tomorrow to get this skin", TextOf(Alert + "TipsText"));
+        CloseAlert();
+        GameInfo.FirstLaunchDateTime = DateTime.Now.AddDays(-7);
+        Assert.Equal("LockMark,UnlockButton", ShowLocked(stages + "StageSpace"));
+        CloseAlert();
+
+        // Three ball skins are unlocked now.
+        Click(Skins + "BallsTab");
+        Assert.Equal("LockMark,UnlockButton", ShowLocked(Balls + "PlayerGold"));
         Click(Alert + "UnlockButton", 0.3f);
-        Assert.Equal(Lock.Unlocked, Item("PlayerGreen").SkinLockState);
-        Assert.True(PlayerWarehouse.IsSkinUnlocked("PlayerGreen"));
+        Assert.Equal(Lock.Unlocked, Item("PlayerGold").SkinLockState);
+        Assert.True(PlayerWarehouse.IsSkinUnlocked("PlayerGold"));
         AssertNoException();
     }
 
@@ -240,33 +255,33 @@ public class SkinsAndDataTests : GameTest {
     public void VideoDownloadAndShareLocksUnlockThroughTheirOwnAction() {
         Launch();
         Click("Canvas/HomePanel/TopButtons/SkinButton");
-        Assert.Equal("AdMark,PlayVideoAdButton", ShowLocked(Lock.VideoAd, null));
-        Assert.True(IsShown(Balls + "PlayerGreen/LockLabelLocked"));
+        Assert.Equal("AdMark,PlayVideoAdButton", ShowLocked(Balls + "PlayerYellow"));
+        Assert.True(IsShown(Balls + "PlayerYellow/LockLabelLocked"));
         Click(Alert + "PlayVideoAdButton", 0.5f);
         Assert.False(IsShown("Canvas/UnlockAlert"));
-        Assert.Equal(Lock.Unlocked, Item("PlayerGreen").SkinLockState);
+        Assert.Equal(Lock.Unlocked, Item("PlayerYellow").SkinLockState);
 
-        // A download lock without a store page falls back to a video lock.
-        Assert.Equal("AdMark,PlayVideoAdButton", ShowLocked(Lock.DownloadGame, "{}"));
-        Assert.Equal(Lock.VideoAd, Item("PlayerGreen").SkinLockState);
-        CloseAlert();
-        Assert.Equal("GameMark,PlayGameButton", ShowLocked(Lock.DownloadGame, "{\"tapUrl\":\"https://example.com/game\",\"apkBundleId\":\"com.example.game\"}"));
+        // The new game's store page, or the game itself once its package is on the device.
+        Assert.Equal("GameMark,PlayGameButton", ShowLocked(Balls + "PlayerOrange"));
         Click(Alert + "PlayGameButton", 0.3f);
-        Assert.Equal(Lock.Unlocked, Item("PlayerGreen").SkinLockState);
-        Assert.Contains("https://example.com/game", Application.OpenedUrls);
+        Assert.Equal(Lock.Unlocked, Item("PlayerOrange").SkinLockState);
+        Assert.Equal(new[] { "https://example.com/pipegame" }, Application.OpenedUrls);
+        AndroidDevice.InstalledPackages.Add("com.example.pipegame");
+        Item("PlayerOrange").SkinLockState = Lock.DownloadGame;
+        Click(Balls + "PlayerOrange", 0.3f);
+        Click(Alert + "PlayGameButton", 0.3f);
+        Assert.Single(Application.OpenedUrls);
+        Assert.Contains(AndroidDevice.StartedActivities, a => a.Contains("com.example.pipegame"));
 
-        // The share label shows the icon named by the lock info.
-        Transform label = new GameObject("LockLabelShareToSns", typeof(LockLabelShareToSns)).transform;
-        label.SetParent(Find(Balls + "PlayerGreen").transform, false);
-        new GameObject("Twitter").transform.SetParent(label, false);
-        new GameObject("WeChat").transform.SetParent(label, false);
-        Assert.Equal("ShareButton", ShowLocked(Lock.ShareToSns, "WeChat"));
-        Assert.False(label.Find("Twitter").gameObject.activeSelf);
-        Assert.True(label.Find("WeChat").gameObject.activeSelf);
-        Assert.False(IsShown(Balls + "PlayerGreen/LockLabelLocked"));
+        // The share label shows the icon named by the lock info, and the popup its mark.
+        Transform label = Find(Balls + "PlayerPink/LockLabelShareToSns").transform;
+        Assert.Equal("ShareMark_Twitter,ShareButton", ShowLocked(Balls + "PlayerPink"));
+        Assert.False(label.Find("Facebook").gameObject.activeSelf);
+        Assert.True(label.Find("Twitter").gameObject.activeSelf);
+        Assert.False(IsShown(Balls + "PlayerPink/LockLabelLocked"));
         Click(Alert + "ShareButton", 0.3f);
         Assert.False(IsShown("Canvas/UnlockAlert"));
-        Assert.Equal(Lock.Unlocked, Item("PlayerGreen").SkinLockState);
+        Assert.Equal(Lock.Unlocked, Item("PlayerPink").SkinLockState);
         Assert.False(label.gameObject.activeSelf);
         AssertNoException();
     }
@@ -283,7 +298,7 @@ public class SkinsAndDataTests : GameTest {
         Click(Skins + "BallsTab");
         Click(Skins + "StagesTab");
         const string stages = Skins + "SkinItems/StagesContent/";
-        Assert.Equal("Unlocked 2/2", TextOf(Skins + "TitleText"));
+        Assert.Equal("Unlocked 2/5", TextOf(Skins + "TitleText"));
         Assert.False(IsShown(stages + "StageNight/LockLabelMoney"));
         Assert.True(IsShown(stages + "StageDefault/Checked"));
         Click(stages + "StageNight");
