@@ -72,7 +72,9 @@ public static class MainGameScene {
         home.bottomButtons = bottom.gameObject;
         Button ballz = AddButton(bottom, "BallzButton", null, null);
         home.ballzButton = ballz.gameObject;
-        AddLabel(NewObject("Badge", ballz.transform).transform, "Text");
+        GameObject badge = NewObject("Badge", ballz.transform);
+        AddLabel(badge.transform, "Text");
+        badge.SetActive(false);
 
         GodModePanel god = AddChild<GodModePanel>(t, "GodModePanel");
         SetField(home, "godModePanel", god);
