@@ -60,6 +60,9 @@ public static class Program {
                 Input.SetKey(key, false);
                 Engine.Step(FrameTime);
                 break;
+            case "drag":
+                Drag(float.Parse(words[1], CultureInfo.InvariantCulture), Seconds(words, 2));
+                break;
             case "click":
                 Click(Rest(words));
                 break;
@@ -77,7 +80,7 @@ public static class Program {
                 Engine.Step(FrameTime);
                 break;
             default:
-                Console.WriteLine("Player: commands are wait, key, click, type, show, choose, quit");
+                Console.WriteLine("Player: commands are wait, key, drag, click, type, show, choose, quit");
                 break;
         }
     }
@@ -88,6 +91,22 @@ public static class Program {
 
     static float Seconds(string[] words, int index) {
         return words.Length > index ? float.Parse(words[index], CultureInfo.InvariantCulture) : 1f;
+    }
+
+    // A touch in the lower half of the screen, from its centre: Began, then Moved by an even share of dx each
+    // frame for the given time, then Ended.
+    static void Drag(float dx, float seconds) {
+        int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+        float x = Screen.width * 0.5f, y = Screen.height * 0.25f;
+        Input.SetTouches(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began });
+        Engine.Step(FrameTime);
+        for (int i = 1; i <= frames; i++) {
+            Input.SetTouches(new Touch { position = new Vector2(x + dx * i / frames, y), deltaPosition = new Vector2(dx / frames, 0), phase = TouchPhase.Moved });
+            Engine.Step(FrameTime);
+        }
+        Input.SetTouches(new Touch { position = new Vector2(x + dx, y), phase = TouchPhase.Ended });
+        Engine.Step(FrameTime);
+        Input.SetTouches();
     }
 
     static void Click(string path) {

@@ -193,6 +193,26 @@ public class RoundTests : GameTest {
     }
 
     [Fact]
+    public void ATouchMovingInTheLowerHalfStartsTheRoundAndSteersAsAMouseDragDoes() {
+        Launch();
+        // 60 pixels a step of a touch moving right turn the snake 10 degrees (180 a screen width) up to the bound.
+        Input.SetTouches(new Touch { position = new Vector2(540, 480), phase = TouchPhase.Began });
+        Engine.Step();
+        Input.SetTouches(new Touch { position = new Vector2(600, 480), deltaPosition = new Vector2(60, 0), phase = TouchPhase.Moved });
+        Assert.True(RunUntil(() => Angle > 89.9f, 1));
+        Assert.Equal(GameController.GameState.Gaming, GameController.Instance.State);
+        Input.SetTouches();
+        // The held mouse button dragged 270 pixels left turns it back 45 degrees.
+        Input.SetMousePosition(new Vector3(600, 480, 0));
+        Input.SetKey(KeyCode.Mouse0, true);
+        Engine.Run(0.1f);
+        Input.SetMousePosition(new Vector3(330, 480, 0));
+        HoldKey(KeyCode.Mouse0, 0.1f);
+        Assert.Equal(45f, Angle, 3);
+        AssertNoException();
+    }
+
+    [Fact]
     public void ItemsSpawnAheadAndRecycleBehindOnAnEndlessRoad() {
         UnityEngine.Random.InitState(3);
         Launch();

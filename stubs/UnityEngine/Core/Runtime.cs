@@ -49,6 +49,8 @@ namespace UnityEngine
 
         // host side
         public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
+        public static void SetTouches(params Touch[] touches) { touchList = touches; }
+        public static void SetMousePosition(Vector3 position) { mouse = position; }
         internal static void Clear() { held.Clear(); now.Clear(); prev.Clear(); touchList = new Touch[0]; mouse = Vector3.zero; }
         internal static void NextFrame() { prev.Clear(); prev.UnionWith(now); now.Clear(); now.UnionWith(held); }
 
