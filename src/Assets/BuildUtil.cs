@@ -23,12 +23,12 @@ public static class BuildUtil {
         return label;
     }
 
-    /// <summary>A button whose click calls target.method (with a static argument when given).</summary>
-    public static Button AddButton(Transform parent, string name, UnityEngine.Object target, string method, object argument = null) {
+    /// <summary>A button whose click calls target.method.</summary>
+    public static Button AddButton(Transform parent, string name, UnityEngine.Object target, string method) {
         GameObject go = NewObject(name, parent, typeof(Image));
         Button button = go.AddComponent<Button>();
         if (target != null) {
-            button.onClick.AddPersistentListener(target, method, argument);
+            button.onClick.AddPersistentListener(target, method);
         }
         return button;
     }

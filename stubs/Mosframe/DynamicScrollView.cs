@@ -12,9 +12,8 @@ namespace Mosframe
 
     public class DynamicScrollView : MonoBehaviour
     {
-        /// <summary>The row template (kept inactive); rows go under contentRect, or beside the template when it is null.</summary>
+        /// <summary>The row template (kept inactive); rows go beside it.</summary>
         public Transform itemPrototype;
-        public Transform contentRect;
         [SerializeField] int itemCount;
         bool dirty;
         readonly List<GameObject> rows = new List<GameObject>();
@@ -35,9 +34,8 @@ namespace Mosframe
         {
             dirty = false;
             itemPrototype.gameObject.SetActive(false);
-            var parent = contentRect != null ? contentRect : itemPrototype.parent;
             while (rows.Count < itemCount)
-                rows.Add(Instantiate(itemPrototype.gameObject, parent));
+                rows.Add(Instantiate(itemPrototype.gameObject, itemPrototype.parent));
             for (int i = 0; i < rows.Count; i++)
             {
                 rows[i].SetActive(i < itemCount);

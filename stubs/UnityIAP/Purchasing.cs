@@ -1,13 +1,11 @@
 // Plain stand-in for Unity IAP's codeless buttons and listener (UnityEngine.Purchasing): no store here.
-// It always answers unpaid: a purchase fails, a restore finds nothing owned.
+// It always answers unpaid: a purchase never completes, a restore finds nothing owned.
 using System;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace UnityEngine.Purchasing
 {
-    public enum PurchaseFailureReason { PurchasingUnavailable }
-
     public class Product
     {
         internal Product() { }
@@ -18,12 +16,10 @@ namespace UnityEngine.Purchasing
         public enum ButtonType { Purchase, Restore }
 
         [Serializable] public class OnPurchaseCompletedEvent : UnityEvent<Product> { }
-        [Serializable] public class OnPurchaseFailedEvent : UnityEvent<Product, PurchaseFailureReason> { }
 
         public string productId;
         public ButtonType buttonType = ButtonType.Purchase;
         public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
-        public OnPurchaseFailedEvent onPurchaseFailed = new OnPurchaseFailedEvent();
 
         // Like the codeless button, it answers its own Button's clicks.
         void Start()
@@ -38,8 +34,7 @@ namespace UnityEngine.Purchasing
 
         public void PurchaseProduct()
         {
-            Debug.Log("IAP: purchase of '" + productId + "' failed: no store here (" + PurchaseFailureReason.PurchasingUnavailable + ")");
-            onPurchaseFailed.Invoke(new Product(), PurchaseFailureReason.PurchasingUnavailable);
+            Debug.Log("IAP: purchase of '" + productId + "' failed: no store here");
         }
 
         void Restore()

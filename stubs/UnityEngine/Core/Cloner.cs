@@ -37,7 +37,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
-            var go = src._transform is RectTransform ? new GameObject(src._name, typeof(RectTransform)) : new GameObject(src._name);
+            var go = new GameObject(src._name);
             go._tag = src._tag; go._layer = src._layer; go._active = src._active;
             map[src] = go;
             for (int i = 0; i < src._components.Count; i++)

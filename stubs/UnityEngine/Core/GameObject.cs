@@ -19,9 +19,8 @@ namespace UnityEngine
         {
             _name = name;
             Engine.Register(this);
-            bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
-            _transform = (Transform)Engine.CreateComponent(this, rect ? typeof(RectTransform) : typeof(Transform));
-            foreach (Type t in components) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
+            _transform = (Transform)Engine.CreateComponent(this, typeof(Transform));
+            foreach (Type t in components) if (t != typeof(Transform)) AddComponent(t);
         }
 
         [JsonIgnore] public Transform transform => _transform;
@@ -46,7 +45,6 @@ namespace UnityEngine
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type r in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (r != null && GetComponent(r) == null) AddComponent(r);
-            if (type == typeof(RectTransform) && !(_transform is RectTransform)) return _transform.BecomeRect();
             Component c = Engine.CreateComponent(this, type);
             Engine.Wake(c);
             return c;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Transform and RectTransform (UnityEngine); no engine here.
+// Stand-in for Unity's Transform (UnityEngine); no engine here.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,20 +88,5 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-
-        internal RectTransform BecomeRect()
-        {
-            var r = (RectTransform)Engine.CreateComponent(_go, typeof(RectTransform));
-            _go._components.Remove(r); _go._components[0] = r; _go._transform = r;
-            r._parent = _parent; r._children = _children; r._lp = _lp; r._lr = _lr; r._ls = _ls;
-            if (_parent != null) _parent._children[_parent._children.IndexOf(this)] = r;
-            foreach (Transform c in _children) c._parent = r;
-            _destroyed = true;
-            return r;
-        }
-    }
-
-    public class RectTransform : Transform
-    {
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEvent, UnityEvent<T> and UnityAction (UnityEngine.Events): runtime listeners plus
-// persistent calls (target + method name [+ static argument]) that builders add and Instantiate remaps.
+// persistent calls (target + method name) that builders add and Instantiate remaps.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -16,7 +16,6 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName;
-        public object argument;
     }
 
     [Serializable]
@@ -24,18 +23,17 @@ namespace UnityEngine.Events
     {
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
-        public void AddPersistentListener(Object target, string methodName, object argument = null)
+        public void AddPersistentListener(Object target, string methodName)
         {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
         // Calls each persistent method found by name (any visibility, base types too); skips destroyed targets.
-        protected void InvokePersistent(object[] eventArgs)
+        protected void InvokePersistent(object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
                 if (call.target == null) continue;
-                object[] args = call.argument != null ? new[] { call.argument } : eventArgs;
                 MethodInfo method = Find(call.target.GetType(), call.methodName, args);
                 if (method == null && args.Length > 0) method = Find(call.target.GetType(), call.methodName, args = new object[0]);
                 if (method == null) throw new MissingMethodException(call.target.GetType().Name, call.methodName);
@@ -81,15 +79,6 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(new object[] { arg0, arg1 });
         }
     }
 }
