@@ -32,7 +32,6 @@ public class AdManager : MonoBehaviour
     private string admobInterstitialUnitId = "admob-interstitial";
 
     private BannerView bannerView;
-    private AdPosition bannerPosition;
     private InterstitialAd interstitial;
 
     void Awake()
@@ -56,16 +55,8 @@ public class AdManager : MonoBehaviour
         }
     }
 
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
     /// <summary>
-    /// The banner is created once and moved by recreating it when another position is asked for.
+    /// The banner is created once, at the position first asked for.
     /// </summary>
     public void ShowAdmobBanner(AdPosition position)
     {
@@ -73,14 +64,8 @@ public class AdManager : MonoBehaviour
         {
             return;
         }
-        if (bannerView != null && bannerPosition != position)
-        {
-            bannerView.Destroy();
-            bannerView = null;
-        }
         if (bannerView == null)
         {
-            bannerPosition = position;
             bannerView = new BannerView(admobBannerUnitId, AdSize.Banner, position);
             bannerView.LoadAd(new AdRequest.Builder().Build());
         }

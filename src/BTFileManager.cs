@@ -90,9 +90,7 @@ public class BTFileManager : MonoBehaviour
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
-                // Written beside the target first, so a failed write never leaves half a file.
-                File.WriteAllBytes(path + ".tmp", task.Result);
-                File.Move(path + ".tmp", path, true);
+                File.WriteAllBytes(path, task.Result);
                 suc = true;
             }
             catch (Exception e)

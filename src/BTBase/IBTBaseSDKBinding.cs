@@ -5,13 +5,5 @@ namespace BTBase
     /// </summary>
     public interface IBTBaseSDKBinding
     {
-        bool IsSDKInited { get; }
-        bool IsInMemberSubscription { get; }
-        bool IsLogined { get; }
-        void OpenHome();
-        void StartListenNotifications();
-        void StartSDK();
-        void StopListenNotifications();
-        void TryQuickLogin();
     }
 }
