@@ -1,4 +1,8 @@
+// Plain stand-in for the PririRix SocialSharing plug-in (PririRix.SocialSharing): no share sheet here. The
+// shared image is saved under Application.persistentDataPath, a SEND intent goes to the emulated Android
+// device, and the result is sent back as the plug-in's Android side does.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -12,11 +16,17 @@ namespace PririRix.SocialSharing
     public class SocialSharing : MonoBehaviour
     {
         /// <summary>
-        /// Captures the screen at the end of this frame, then shares it.
+        /// Captures the screen at the end of this frame (blank: nothing renders pixels here), then shares it.
         /// </summary>
         public void ShareScreenshot(string text)
         {
-            StartCoroutine(ImageUtil.CreateScreenshotTexture2D(texture => ShareTexture2D(text, texture)));
+            StartCoroutine(CaptureAndShare(text));
+        }
+
+        IEnumerator CaptureAndShare(string text)
+        {
+            yield return new WaitForEndOfFrame();
+            ShareTexture2D(text, new Texture2D(Screen.width, Screen.height));
         }
 
         /// <summary>
