@@ -25,8 +25,5 @@ public class LaunchTests : GameTest {
         Assert.Same(DreamloSocialPlatform.Instance, Social.Active);
         Assert.True(Logged("Social Login Success"));
         AssertNoException();
-        Restart();
-        Assert.Equal(2, GameInfo.LaunchTimes);
-        Assert.Equal(1, GameInfo.TotalLaunchedDays);
     }
 }

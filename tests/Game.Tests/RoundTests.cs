@@ -306,7 +306,7 @@ public class RoundTests : GameTest {
             Assert.Equal(3 * round, PlayerWarehouse.PlayerTotalScore);
             Assert.Equal(3, Board().Single().score);
             Assert.Equal(tries + 1, ads.GetTryShowInsertAdTimes());
-            Assert.True(round == 1 || !log.Skip(log0).Any(l => l.Contains("interstitial admob-interstitial: shown")));
+            Assert.Equal(round == 1, log.Skip(log0).Any(l => l == "Heyzap: interstitial show" || l.Contains("interstitial admob-interstitial: shown")));
             Assert.Equal(round != 1, Find(Over).GetComponent<GameOverPanel>().enabled);
             AssertNoException();
             Engine.Reset(data);

@@ -127,12 +127,12 @@ public class SceneBehaviourTests : GameTest {
         Assert.False(follower.enabled);
         follower.StartFollow(target);
         Transform target2 = Point(Vector3.zero);
-        CameraFollow camera = Put<CameraFollow>(new Vector3(0, 3, 0), asleep: true);
-        camera.target = target2;
-        camera.autoStartFollow = true;
-        camera.followX = false;
-        camera.updateType = UpdateType.LateUpdate;
-        Wake(camera);
+        TargetFollow locked = Put<TargetFollow>(new Vector3(0, 3, 0), asleep: true);
+        locked.target = target2;
+        locked.autoStartFollow = true;
+        locked.followX = false;
+        locked.updateType = UpdateType.LateUpdate;
+        Wake(locked);
         target.position = new Vector3(4, 0, 0);
         target2.position = new Vector3(5, 0, 5);
 
@@ -148,7 +148,7 @@ public class SceneBehaviourTests : GameTest {
         Assert.False(item.enabled);
         // Followers keep their offset, except on a locked axis.
         Assert.True(Near(follower.transform.position, new Vector3(4, 5, -10)));
-        Assert.True(Near(camera.transform.position, new Vector3(0, 3, 5)));
+        Assert.True(Near(locked.transform.position, new Vector3(0, 3, 5)));
         follower.StopFollow();
         target.position = Vector3.zero;
         Engine.Run(0.2f);
@@ -181,7 +181,9 @@ public class SceneBehaviourTests : GameTest {
         child.transform.SetParent(item.transform);
         child.gameObject.SetActive(false);
         SetItemTransparency fader = item.gameObject.AddComponent<SetItemTransparency>();
-        Assert.NotNull(fader.DoTransparency(0f, 1f));
+        fader.DoTransparency(0f, 1f);
+        Engine.Run(0.5f);
+        Assert.InRange(item.material.color.a, 0.1f, 0.9f);
         fader.DoTransparency(0.4f, 0.2f);
         Engine.Run(1.2f);
         Assert.True(Near(item.material.color, new Color(1, 0, 0, 0.4f)));
