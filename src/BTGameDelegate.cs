@@ -170,11 +170,14 @@ public class BTGameDelegate : MonoBehaviour {
             if (lastLaunchDays >= TimeSpan.FromDays(1))
             {
                 GameInfo.TotalLaunchedDays++;
-                // A gap of two or more days adds to the total but leaves the continuous count
-                // unchanged rather than resetting it.
+                // A gap of two or more days adds to the total and starts the continuous count anew.
                 if (lastLaunchDays < TimeSpan.FromDays(2))
                 {
                     GameInfo.ContinuousLaunchedDays++;
+                }
+                else
+                {
+                    GameInfo.ContinuousLaunchedDays = 1;
                 }
             }
             GameInfo.LastLaunchDateTime = DateTime.Now;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Wraps a dreamloLeaderBoard component as ILeaderboard. Loading state and LoadScores go through
@@ -94,8 +95,8 @@ public class DreamloLeaderBoard : ILeaderboard
             }
 
             dreamloLeaderBoard.Score score2 = new dreamloLeaderBoard.Score();
-            // DreamloScore parses this string back with DateTime.Parse.
-            score2.dateString = DateTime.Now.ToLongDateString();
+            // DreamloScore parses this string back with DateTime.Parse in the invariant culture.
+            score2.dateString = DateTime.Now.ToString("D", CultureInfo.InvariantCulture);
             score2.playerName = player.id;
             score2.shortText = player.userName;
             return new DreamloScore(board.publicCode, score2, rank);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using System;
+using System.Globalization;
 
 public class DreamloScore : IScore
 {
@@ -16,9 +17,9 @@ public class DreamloScore : IScore
     {
         rawScore = score;
         drank = rank;
-        // DateTime.Parse uses the current culture and throws FormatException on an unparseable
-        // string.
-        dscoreDate = DateTime.Parse(score.dateString);
+        // The service's dates are read the same on every device culture. DateTime.Parse throws
+        // FormatException on an unparseable string.
+        dscoreDate = DateTime.Parse(score.dateString, CultureInfo.InvariantCulture);
         this.boardId = boardId;
     }
 

@@ -141,7 +141,7 @@ public class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform {
 			leaderboardLoading.Add (board.publicCode, false);
 		}
 
-		var platform = "Dreamlo";
+		var platform = string.IsNullOrEmpty(playerId) ? "Dreamlo" : playerId.Split('_')[0];
 		// First launch: the id is prefixed "TapTap_" and the default name uses the current Unix
 		// time, e.g. "Player1700000000".
 		if (string.IsNullOrEmpty(playerId)) {
@@ -153,8 +153,8 @@ public class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform {
 		dreamloUser = new DreamloUser ();
 		dreamloUser.playerId = playerId;
 		dreamloUser.playerName = playerName;
-		// The platform image comes from the first-launch path or "Dreamlo"; this needs a matching
-		// or Default image entry, else GetPlatformEntry returns null.
+		// The platform image comes from the stored id's prefix, as for the board's rows; this needs
+		// a matching or Default image entry, else GetPlatformEntry returns null.
 		dreamloUser.image = GetPlatformEntry (ParsePlatform (platform)).image;
 	}
 
@@ -336,8 +336,11 @@ public class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform {
 			this.LoadScores(publicCode, (loadedScores) => {
 				var entries = new System.Collections.Generic.List<CustomLeaderboardPanel.RankEntry>();
 				CustomLeaderboardPanel.RankEntry selfEntry = null;
-				// loadedScores is null on failure or timeout, so this loop throws then and the
-				// panel callback is never invoked.
+				// loadedScores is null on failure or timeout: the panel is told the load failed.
+				if (loadedScores == null) {
+					callback(false, null, null);
+					return;
+				}
 				for (int i = 0; i < loadedScores.Length; ++i) {
 					var loadedScore = (DreamloScore)loadedScores[i];
 					// The dreamlo player name field holds the player id, e.g. "TapTap_<device id>"

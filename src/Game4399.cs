@@ -31,6 +31,7 @@ public class Game4399 : MonoBehaviour {
 
     void Awake()
     {
+        Instance = this;
         //auto destroy this script in non4399 Platform
         Destroy(gameObject);
     }

@@ -418,11 +418,10 @@ public class InsertTypeAdHub : MonoBehaviour
         {
             //拉本地AD
             result = AdManager.Instance.ShowLocalAd(true);
-            // The shown event is raised with the local ad as sender whether or not it actually
-            // played.
-            RaiseInsertTypeAdShownEvent(AdManager.Instance.GetLocalAd());
             if (result)
             {
+                // The shown event is raised with the local ad as sender only when it played.
+                RaiseInsertTypeAdShownEvent(AdManager.Instance.GetLocalAd());
                 AdHubDebugLog("LocalAd Played");
                 // Hides the banner while the local ad covers the screen.
                 AdManager.Instance.CloseAdmobBanner(false);

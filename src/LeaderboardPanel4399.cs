@@ -50,6 +50,12 @@ public class LeaderboardPanel4399 : MonoBehaviour {
         Destroy(gameObject);
     }
 
+    void OnDestroy()
+    {
+        // A reply that comes after the panel is gone is not handed to it.
+        Game4399Bridge.getRankingCallback -= Game4399Bridge_getRankingCallback;
+    }
+
     public void OnClickPanel()
     {
 

@@ -26,8 +26,8 @@ public class RequestAndroidPermission : MonoBehaviour
     }
 
     /// <summary>
-    /// Creates a new AndroidJavaClass on every access. It needs the bridge class in the Android
-    /// build.
+    /// Creates a new AndroidJavaClass on every access, which the caller disposes. It needs the
+    /// bridge class in the Android build.
     /// </summary>
     static AndroidJavaClass BridgeClass {
         get {
@@ -37,7 +37,10 @@ public class RequestAndroidPermission : MonoBehaviour
 
     static bool IsPermissionGranted(string permission)
     {
-        return BridgeClass.CallStatic<bool>("isPermissionGranted", permission);
+        using (AndroidJavaClass bridge = BridgeClass)
+        {
+            return bridge.CallStatic<bool>("isPermissionGranted", permission);
+        }
     }
 
     public static void RequestPermissions(string[] permissions)
@@ -45,7 +48,10 @@ public class RequestAndroidPermission : MonoBehaviour
         // Exceptions from the bridge are logged and not rethrown, so the caller keeps running.
         try
         {
-            BridgeClass.CallStatic("RequestPermissions", permissions);
+            using (AndroidJavaClass bridge = BridgeClass)
+            {
+                bridge.CallStatic("RequestPermissions", permissions);
+            }
         }
         catch(System.Exception e)
         {

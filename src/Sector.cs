@@ -16,7 +16,9 @@ public class Sector : MonoBehaviour
 
     void Update()
     {
-        // A new mesh is built every frame, so field changes show on the next frame.
+        // A new mesh is built every frame, so field changes show on the next frame. The previous
+        // frame's mesh is destroyed.
+        Destroy(meshFilter.mesh);
         meshFilter.mesh = CreateMesh(Radius, innerRadius, angleDegree, Segments);
     }
 

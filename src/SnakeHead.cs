@@ -260,7 +260,7 @@ public class SnakeHead : MonoBehaviour {
         hpText.gameObject.SetActive(false);
 
         float blackBoomExplosionDelay = 0.06f;
-        SnakeGameController.Instance.ShakingCamera(blackBoomExplosionDelay, bodies.Count * blackBoomExplosionDelay);
+        SnakeGameController.Instance.ShakingCamera(blackBoomExplosionDelay, bodies.Count(s => s.gameObject.activeSelf) * blackBoomExplosionDelay);
         AudioManager.PlayVibration();
 
         // Only the visible segments explode, ordered front to back and staggered by 0.06 seconds

@@ -7,9 +7,9 @@ public class TipsPanel : MonoBehaviour
 
     private void Update()
     {
-        // Any key press or touch closes the panel, including a touch still held from the tap that
-        // opened it.
-        if (Input.anyKeyDown || Input.touchCount > 0)
+        // Any key press or new touch closes the panel; a touch still held from the tap that opened
+        // it does not.
+        if (Input.anyKeyDown || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
         {
             ClosePanel();
         }

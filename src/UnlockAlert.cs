@@ -443,6 +443,7 @@ public class UnlockAlert : MonoBehaviour
             if (completion != null) completion();
 
             RateShareHelper.onShareCompleted -= OnShareCompleted;
+            AdManager.Instance.GetInsertTypeAdHub().onVideoAdRewarded -= OnVideoAdRewarded;
 
             skinItem = null;
             Destroy(skin);

@@ -46,7 +46,11 @@ namespace RalveLia
 
         private void OnDestroy()
         {
-            Instance = null;
+            // A destroyed duplicate leaves the live instance in place.
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the dreamlo leaderboard component (dreamloLeaderBoard) and the dreamlo web service behind it:
-// no network here; each board (publicCode) keeps its scores in a JSON file under Application.persistentDataPath.
+// no network here; each board (publicCode) keeps its scores in a JSON file under Application.persistentDataPath,
+// dated as the service dates them (US month/day order).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +25,8 @@ public class dreamloLeaderBoard : MonoBehaviour
     }
 
     [NonSerialized] List<Score> loaded;
+    /// <summary>Set by the host or a test: the service cannot be reached, so a load gets no scores.</summary>
+    [NonSerialized] public bool offline;
 
     string StorePath { get { return Path.Combine(Application.persistentDataPath, "dreamlo", publicCode + ".json"); } }
 
@@ -39,7 +42,7 @@ public class dreamloLeaderBoard : MonoBehaviour
         int i = scores.FindIndex(s => s.playerName == playerName);
         if (i >= 0 && scores[i].score >= totalScore) return;
         var entry = new Score { playerName = playerName, score = totalScore, seconds = totalSeconds, shortText = shortText,
-            dateString = DateTime.Now.ToString("o", CultureInfo.InvariantCulture) };
+            dateString = DateTime.Now.ToString("M/d/yyyy h:mm:ss tt", CultureInfo.InvariantCulture) };
         if (i >= 0) scores[i] = entry; else scores.Add(entry);
         Directory.CreateDirectory(Path.GetDirectoryName(StorePath));
         File.WriteAllText(StorePath, JsonConvert.SerializeObject(scores));
@@ -49,7 +52,7 @@ public class dreamloLeaderBoard : MonoBehaviour
     /// <summary>Reads the board's scores; until then ToStringArray and ToScoreArray give null.</summary>
     public void LoadScores()
     {
-        loaded = ReadStore().OrderByDescending(s => s.score).ToList();
+        loaded = offline ? null : ReadStore().OrderByDescending(s => s.score).ToList();
     }
 
     public string[] ToStringArray()

@@ -1,5 +1,6 @@
 // Plain stand-in for the Heyzap ads SDK (namespace Heyzap): no ad network here; ads are logged.
-// Listeners are called at once: Fetch says "available"; Show says "show", ("incentivized_result_complete"), "hide".
+// Listeners are called at once: Fetch says "available"; Show says "show", ("incentivized_result_complete", or
+// "incentivized_result_incomplete" when the viewer skips), "hide".
 using UnityEngine;
 
 namespace Heyzap
@@ -25,12 +26,13 @@ namespace Heyzap
     {
         public readonly string kind;
         public bool available;
+        public bool skipped;
         public System.Action<string, string> listener;
 
         public HZAdSlot(string kind)
         {
             this.kind = kind;
-            Engine.ResetHook += () => { available = false; listener = null; };
+            Engine.ResetHook += () => { available = false; skipped = false; listener = null; };
         }
 
         public void Tell(string state)
@@ -54,7 +56,7 @@ namespace Heyzap
             }
             available = false;
             Tell("show");
-            if (incentivized) Tell("incentivized_result_complete");
+            if (incentivized) Tell(skipped ? "incentivized_result_incomplete" : "incentivized_result_complete");
             Tell("hide");
         }
     }
@@ -74,6 +76,9 @@ namespace Heyzap
     {
         public delegate void AdDisplayListener(string state, string tag);
         static readonly HZAdSlot slot = new HZAdSlot("incentivized");
+
+        /// <summary>Set by the host or a test: the viewer closes the videos before their end.</summary>
+        public static bool ViewerSkips { set { slot.skipped = value; } }
 
         public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = listener == null ? null : new System.Action<string, string>(listener); }
         public static void Fetch() { slot.Fetch(); }

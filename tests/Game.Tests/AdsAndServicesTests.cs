@@ -176,6 +176,11 @@ public class AdsAndServicesTests : GameTest {
             Assert.Equal(next, ads.GetPlacement("Hourly").GetAdContent()?.ContentId);
         }
         Assert.False(ads.IsAdLoaded("Odd"));
+
+        // A second copy of the database manager gives way to the live one.
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BTServiceDBManager"));
+        Engine.Step();
+        Assert.NotEmpty(BTServiceDBManager.SimpleSQLManager.Query<ShowAdsRecord>("select * from ShowAdsRecord"));
         AssertNoException();
     }
 
@@ -205,7 +210,10 @@ public class AdsAndServicesTests : GameTest {
         Assert.Equal(new[] { "reward", "closed", "reward", "closed" }, events);
         Assert.Contains(AndroidDevice.StartedActivities, a => a.Contains("market://details?id=com.example.snakepromo"));
         Assert.Equal(new[] { "https://example.com/promo" }, Application.OpenedUrls);
+        int shown = 0;
+        hub.onInsertTypeAdShown += (s, a) => shown++;
         Assert.False(hub.PlayNormalAdVideo(false));
+        Assert.Equal(0, shown);
 
         AdManager.IsNoAdVersion = true;
         Assert.False(AdManager.Instance.ShowAdmobInterstitialAd());
@@ -386,7 +394,7 @@ public class AdsAndServicesTests : GameTest {
         MethodInfo detect = typeof(ApplicationLangHelper).GetMethod("CheckAndSetUserLanguage", BindingFlags.NonPublic | BindingFlags.Static);
         var expected = new Dictionary<SystemLanguage, string> {
             [SystemLanguage.ChineseSimplified] = "zh_Hans", [SystemLanguage.ChineseTraditional] = "zh_Hant",
-            [SystemLanguage.Japanese] = "ja", [SystemLanguage.Unknown] = "en", [SystemLanguage.English] = "en" };
+            [SystemLanguage.Japanese] = "ja", [SystemLanguage.Finnish] = "fi", [SystemLanguage.Unknown] = "en", [SystemLanguage.English] = "en" };
         foreach (var pair in expected) {
             Application.systemLanguage = pair.Key;
             detect.Invoke(null, null);

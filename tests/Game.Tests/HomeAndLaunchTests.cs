@@ -47,7 +47,7 @@ public class HomeAndLaunchTests : GameTest {
     }
 
     [Fact]
-    public void LaunchDaysCountCalendarDaysAndOnlyTheNextDayExtendsTheStreak() {
+    public void LaunchDaysCountCalendarDaysAndOnlyTheNextDayExtendsTheStreakAGapRestartsIt() {
         Launch();
         DateTime first = GameInfo.FirstLaunchDateTime;
         Assert.Equal(DateTime.Now.Date, first.Date);
@@ -61,7 +61,7 @@ public class HomeAndLaunchTests : GameTest {
         GameInfo.LastLaunchDateTime = DateTime.Now.AddDays(-3);
         Restart();
         Assert.Equal(3, GameInfo.TotalLaunchedDays);
-        Assert.Equal(2, GameInfo.ContinuousLaunchedDays);
+        Assert.Equal(1, GameInfo.ContinuousLaunchedDays);
         Assert.Equal(first, GameInfo.FirstLaunchDateTime);
         Assert.Equal(3, GameInfo.LaunchTimes);
     }

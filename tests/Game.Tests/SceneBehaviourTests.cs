@@ -228,6 +228,7 @@ public class SceneBehaviourTests : GameTest {
         sector.Segments = 6;
         Engine.Step();
         Assert.Equal(14, sector.GetComponent<MeshFilter>().mesh.vertices.Length);
+        Assert.True(mesh == null, "the previous frame's mesh is destroyed");
 
         // A screen narrower than the reference matches width, a wider one height.
         CanvasScaler portrait = Put<CanvasScaler>();

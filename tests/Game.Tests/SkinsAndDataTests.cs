@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 using Lock = GameSkinItemBase.LockState;
@@ -255,6 +258,22 @@ public class SkinsAndDataTests : GameTest {
     public void VideoDownloadAndShareLocksUnlockThroughTheirOwnAction() {
         Launch();
         Click("Canvas/HomePanel/TopButtons/SkinButton");
+        // A skipped video unlocks nothing, and a later reward from another ad goes to no popup.
+        Heyzap.HZIncentivizedAd.ViewerSkips = true;
+        ShowLocked(Balls + "PlayerYellow");
+        Click(Alert + "PlayVideoAdButton", 0.5f);
+        CloseAlert();
+        ShowLocked(Balls + "PlayerPink");
+        Assert.True(AdManager.Instance.ShowLocalAd());
+        Engine.Step();
+        Click("LocalAdCanvas(Clone)/LocalAdPanel/AdImage");
+        Assert.True(IsShown("Canvas/UnlockAlert"));
+        Assert.Equal(Lock.ShareToSns, Item("PlayerPink").SkinLockState);
+        CloseAlert();
+        Assert.Equal(Lock.VideoAd, Item("PlayerYellow").SkinLockState);
+
+        Restart();
+        Click("Canvas/HomePanel/TopButtons/SkinButton");
         Assert.Equal("AdMark,PlayVideoAdButton", ShowLocked(Balls + "PlayerYellow"));
         Assert.True(IsShown(Balls + "PlayerYellow/LockLabelLocked"));
         Click(Alert + "PlayVideoAdButton", 0.5f);
@@ -408,6 +427,29 @@ public class SkinsAndDataTests : GameTest {
         Find(Ranking + "EditPlayerNamePanel/InputField").GetComponent<InputField>().text = "";
         Click(Ranking + "EditPlayerNamePanel/ConfirmButton");
         Assert.Equal(me, DreamloSocialPlatform.playerName);
+        Click(Ranking + "CloseButton");
+
+        // The service's dates read the same on a device whose culture orders days first.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            TopScoreBoard().AddScore("TapTap_cy", 7, 0, "Cy");
+            var scores = new List<IScore>();
+            DreamloSocialPlatform.Instance.LoadScores(GameAppConfig.DreamloLeaderboardIdTopScore, s => scores.AddRange(s));
+            Assert.Equal(DateTime.Now.Date, scores.Last().date.Date);
+            SocialPlatformCenter.ShowLeaderboard(GameAppConfig.DreamloLeaderboardIdTopScore);
+            Engine.Run(0.2f);
+            Assert.Equal(3, RowTexts().Length);
+            Click(Ranking + "CloseButton");
+        } finally {
+            CultureInfo.CurrentCulture = culture;
+        }
+
+        // A board that cannot be reached says so once the load times out.
+        TopScoreBoard().offline = true;
+        SocialPlatformCenter.ShowLeaderboard(GameAppConfig.DreamloLeaderboardIdTopScore);
+        Engine.Run(6);
+        Assert.Equal("Could not load the ranking", TextOf(Ranking + "TipsText"));
         AssertNoException();
     }
 }
