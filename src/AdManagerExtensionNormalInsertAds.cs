@@ -39,15 +39,15 @@ public static class AdManagerExtensionNormalInsertAds
             return false;
         }
 
-        bool isResult = false;
+        bool shown = false;
         // Example with the defaults 6 and 3: counts 3, 9, 15 try the interstitial first, counts 6,
         // 12, 18 try video first, and all other counts show nothing and just advance.
         if (tryShowAdTimes % videoIndex == 0)
         {
             // On a video turn the network video or local ad goes first and the interstitial is the
             // fallback.
-            isResult = AdManager.Instance.GetInsertTypeAdHub().PlayNormalAdVideo() || AdManager.Instance.ShowAdmobInterstitialAd();
-            if (isResult)
+            shown = AdManager.Instance.GetInsertTypeAdHub().PlayNormalAdVideo() || AdManager.Instance.ShowAdmobInterstitialAd();
+            if (shown)
             {
                 // The counter only moves on success, so a failed turn is retried on the next call
                 // with the same count.
@@ -56,8 +56,8 @@ public static class AdManagerExtensionNormalInsertAds
         }
         else if (tryShowAdTimes % interstitialIndex == 0)
         {
-            isResult = AdManager.Instance.ShowAdmobInterstitialAd() || AdManager.Instance.GetInsertTypeAdHub().PlayNormalAdVideo();
-            if (isResult)
+            shown = AdManager.Instance.ShowAdmobInterstitialAd() || AdManager.Instance.GetInsertTypeAdHub().PlayNormalAdVideo();
+            if (shown)
             {
                 tryShowAdTimes++;
             }
@@ -66,8 +66,8 @@ public static class AdManagerExtensionNormalInsertAds
         {
             // A count that is not an ad turn always advances.
             tryShowAdTimes++;
-            isResult = false;
+            shown = false;
         }
-        return isResult;
+        return shown;
     }
 }

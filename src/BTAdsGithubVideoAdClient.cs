@@ -260,7 +260,7 @@ public class BTAdsGithubVideoAdClient : IBTAdsProvider
             }
             else
             {
-               PraseAdsConfig(text);
+               ParseAdsConfig(text);
             }
         }
         if (!info.Exists || info.LastWriteTime + TimeSpan.FromHours(12) < DateTime.Now)
@@ -279,19 +279,19 @@ public class BTAdsGithubVideoAdClient : IBTAdsProvider
                 var text = File.ReadAllText(AdsJsonLocalPath);
                 if (string.IsNullOrEmpty(text))
                 {
-                    RetryDownLoadAdsConfig(30);
+                    RetryDownloadAdsConfig(30);
                     return;
                 }
-                PraseAdsConfig(text);
+                ParseAdsConfig(text);
             }
             else
             {
-                RetryDownLoadAdsConfig(30);
+                RetryDownloadAdsConfig(30);
             }
         });
     }
 
-    void RetryDownLoadAdsConfig(int sec)
+    void RetryDownloadAdsConfig(int sec)
     {
         retryLoadAdsAfterSec = sec;
     }
@@ -332,7 +332,7 @@ public class BTAdsGithubVideoAdClient : IBTAdsProvider
     }
     #endregion
 
-    void PraseAdsConfig(string json)
+    void ParseAdsConfig(string json)
     {
         this.adsConfig = BTJsonUtil.DeserializeAs<AdsConfig>(json);
         PrepareReadyAdContent();
@@ -439,11 +439,10 @@ public class BTAdsGithubVideoAdClient : IBTAdsProvider
 
     ShowAdsRecord GetLastAdContentRecord(string contentId)
     {
-        bool noRecord = false;
-        var record = RalveLia.BTServiceDBManager.SimpleSQLManager.QueryFirstRecord<ShowAdsRecord>(out noRecord, "select * from ShowAdsRecord where AdCId = ? order by Tk desc", new object[]{ contentId});
-        // The record is returned when noRecord is true, so that flag is taken to mean that a row
-        // was found. Tk set to 0 stands for no shows yet.
-        return noRecord ? record : new ShowAdsRecord{Tk = 0};
+        bool recordFound = false;
+        var record = RalveLia.BTServiceDBManager.SimpleSQLManager.QueryFirstRecord<ShowAdsRecord>(out recordFound, "select * from ShowAdsRecord where AdCId = ? order by Tk desc", new object[]{ contentId});
+        // Tk set to 0 stands for no shows yet.
+        return recordFound ? record : new ShowAdsRecord{Tk = 0};
     }
 
     int GetPlacementShowTimesIn(string placementId, DateTime start, DateTime end)
@@ -457,9 +456,9 @@ public class BTAdsGithubVideoAdClient : IBTAdsProvider
 
     ShowAdsRecord GetLastPlacementRecord(string placementId)
     {
-        bool noRecord = false;
-        var record = RalveLia.BTServiceDBManager.SimpleSQLManager.QueryFirstRecord<ShowAdsRecord>(out noRecord, "select * from ShowAdsRecord where PId = ? order by Tk desc", new object[] { placementId });
-        return noRecord ? record : new ShowAdsRecord { Tk = 0 };
+        bool recordFound = false;
+        var record = RalveLia.BTServiceDBManager.SimpleSQLManager.QueryFirstRecord<ShowAdsRecord>(out recordFound, "select * from ShowAdsRecord where PId = ? order by Tk desc", new object[] { placementId });
+        return recordFound ? record : new ShowAdsRecord { Tk = 0 };
     }
 
     bool IsPlacementLimited(GithubVideoPlacement placement)
@@ -492,27 +491,27 @@ public class BTAdsGithubVideoAdClient : IBTAdsProvider
 	/// The suffix is s, m, h, d or t for ticks. An unknown suffix gives zero. For example "90m"
 	/// gives 1.5 hours.
 	/// </summary>
-	private static TimeSpan GetTimeSpanFromString(string formmatedTimeSpanString)
+	private static TimeSpan GetTimeSpanFromString(string formattedTimeSpanString)
 	{
-		if(formmatedTimeSpanString.EndsWith("s"))
+		if(formattedTimeSpanString.EndsWith("s"))
 		{
-			return TimeSpan.FromSeconds(Int32.Parse(formmatedTimeSpanString.TrimEnd("s".ToCharArray())));
+			return TimeSpan.FromSeconds(Int32.Parse(formattedTimeSpanString.TrimEnd("s".ToCharArray())));
 		}
-		else if(formmatedTimeSpanString.EndsWith("m"))
+		else if(formattedTimeSpanString.EndsWith("m"))
 		{
-			return TimeSpan.FromMinutes(Int32.Parse(formmatedTimeSpanString.TrimEnd("m".ToCharArray())));
+			return TimeSpan.FromMinutes(Int32.Parse(formattedTimeSpanString.TrimEnd("m".ToCharArray())));
 		}
-		else if(formmatedTimeSpanString.EndsWith("h"))
+		else if(formattedTimeSpanString.EndsWith("h"))
 		{
-			return TimeSpan.FromHours(Int32.Parse(formmatedTimeSpanString.TrimEnd("h".ToCharArray())));
+			return TimeSpan.FromHours(Int32.Parse(formattedTimeSpanString.TrimEnd("h".ToCharArray())));
 		}
-		else if(formmatedTimeSpanString.EndsWith("d"))
+		else if(formattedTimeSpanString.EndsWith("d"))
 		{
-			return TimeSpan.FromDays(Int32.Parse(formmatedTimeSpanString.TrimEnd("d".ToCharArray())));
+			return TimeSpan.FromDays(Int32.Parse(formattedTimeSpanString.TrimEnd("d".ToCharArray())));
 		}
-		else if(formmatedTimeSpanString.EndsWith("t"))
+		else if(formattedTimeSpanString.EndsWith("t"))
 		{
-			return TimeSpan.FromTicks(Int64.Parse(formmatedTimeSpanString.TrimEnd("t".ToCharArray())));
+			return TimeSpan.FromTicks(Int64.Parse(formattedTimeSpanString.TrimEnd("t".ToCharArray())));
 		}
 		else
 		{

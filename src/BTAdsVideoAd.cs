@@ -1,7 +1,7 @@
 using System;
 /// <summary>
 /// One presentation of a video ad. It relays the provider's events to its own subscribers until
-/// Destory detaches it.
+/// Destroy detaches it.
 /// </summary>
 public class BTAdsVideoAd
 {
@@ -62,7 +62,7 @@ public class BTAdsVideoAd
     /// <summary>
     /// After this call, adsProvider is null, so any later call that raises an event throws.
     /// </summary>
-    public void Destory()
+    public void Destroy()
     {
         adsProvider.OnBTAdsEvent -= OnBTAdsEventRaised;
         this.adsProvider = null;

@@ -90,7 +90,7 @@ public class BTAdsVideoAdCanvas : MonoBehaviour
         // Fades the image back in over a non-looping video once it ends.
         if (!source.isLooping)
         {
-            StartCoroutine(ShowdImage(0.5f, 0.5f));
+            StartCoroutine(ShowAdImage(0.5f, 0.5f));
         }
     }
 
@@ -202,7 +202,7 @@ public class BTAdsVideoAdCanvas : MonoBehaviour
         this.adImage.DOColor(Color.clear, disappearDuration).onComplete = onComplete;
     }
 
-    IEnumerator ShowdImage(float delay, float appearDuration, TweenCallback onComplete = null)
+    IEnumerator ShowAdImage(float delay, float appearDuration, TweenCallback onComplete = null)
     {
         yield return new WaitForSeconds(delay);
         this.adImage.DOColor(Color.white, appearDuration).onComplete = onComplete;
@@ -278,7 +278,7 @@ public class BTAdsVideoAdCanvas : MonoBehaviour
         }
         adVideoRenderTexture.Release();
 
-        VideoAd.Destory();
+        VideoAd.Destroy();
 
         Destroy(gameObject);
         Resources.UnloadUnusedAssets();

@@ -126,19 +126,19 @@ public class HeyzapAdsScript : MonoBehaviour, InsertTypeAdHub.AdAdapter
         if(IsHeyzapAdsEnabled)
         {
             //回调处理
-            HZIncentivizedAd.AdDisplayListener SendMessageCallbackIncentivized = delegate (string adState, string adTag)
+            HZIncentivizedAd.AdDisplayListener incentivizedListener = delegate (string adState, string adTag)
             {
                 DoInsertAdEvent(adState, adTag, true);
             };
 
-            HZInterstitialAd.AdDisplayListener SendMessageCallback = delegate (string adState, string adTag)
+            HZInterstitialAd.AdDisplayListener interstitialListener = delegate (string adState, string adTag)
             {
                 DoInsertAdEvent(adState, adTag, false);
             };
 
             // Listeners are set before the SDK starts so no early display callback is missed.
-            HZInterstitialAd.SetDisplayListener(SendMessageCallback);
-            HZIncentivizedAd.SetDisplayListener(SendMessageCallbackIncentivized);
+            HZInterstitialAd.SetDisplayListener(interstitialListener);
+            HZIncentivizedAd.SetDisplayListener(incentivizedListener);
             // 初始化应用
             HeyzapAds.Start(appkey, HeyzapAds.FLAG_NO_OPTIONS);
 

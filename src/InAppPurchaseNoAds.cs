@@ -15,10 +15,10 @@ public class InAppPurchaseNoAds : IAPListener {
         dontDestroyOnLoad = false;
     }
 
-    private void SetNoAdsIAPButtonActive(bool ac) {
+    private void SetNoAdsIAPButtonActive(bool active) {
         foreach (var btn in NOAdsIAPButtons) {
             if (btn != null)
-                btn.SetActive(ac);
+                btn.SetActive(active);
         }
     }
 

@@ -52,7 +52,7 @@ public class LocalAd : MonoBehaviour
     /// <summary>
     /// 当广告收到奖励时的回调事件。
     /// </summary>
-    public static event OnAdClosed onAdReward;
+    public static event OnAdReward onAdReward;
 
     /// <summary>
     /// 本地广告列表。
@@ -70,7 +70,7 @@ public class LocalAd : MonoBehaviour
     void Start()
     {
         // Must run before presented is sized, since filtering shrinks localAds.
-        RemoveUnsupportAds();
+        RemoveUnsupportedAds();
         presented = new bool[localAds.Length];
         for(int i = 0;i < presented.Length;i++)
         {
@@ -89,7 +89,7 @@ public class LocalAd : MonoBehaviour
     /// <summary>
     /// 对本地广告列表中不可用的广告进行清理，仅保留可用的广告。
     /// </summary>
-    void RemoveUnsupportAds()
+    void RemoveUnsupportedAds()
     {
         List<LocalAdEntry> list = new List<LocalAdEntry>(localAds);
         List<LocalAdEntry> result = new List<LocalAdEntry>();

@@ -19,7 +19,7 @@ namespace RalveLia
                 // The prefab comes from a Resources folder. Awake on the new copy sets Instance
                 // and DbContext.
                 var prefab = Resources.Load<GameObject>("BTServiceDBManager");
-                var c = Instantiate(prefab).GetComponent<BTServiceDBManager>();
+                Instantiate(prefab);
             }
             else
             {
