@@ -22,12 +22,12 @@ public class AutoRecycleBehindGameObject : MonoBehaviour {
 
 	void Update () {
 		if (theObject != null) {
-			bool go = false;
+			bool isBehind = false;
 			// Example: target at z 10 with distance 2 hides this object once its z is below 8.
-			go = go || (x && transform.position.x < theObject.position.x - behindDistance.x);
-			go = go || (y && transform.position.y < theObject.position.y - behindDistance.y);
-			go = go || (z && transform.position.z < theObject.position.z - behindDistance.z);
-			if (go) {
+			isBehind = isBehind || (x && transform.position.x < theObject.position.x - behindDistance.x);
+			isBehind = isBehind || (y && transform.position.y < theObject.position.y - behindDistance.y);
+			isBehind = isBehind || (z && transform.position.z < theObject.position.z - behindDistance.z);
+			if (isBehind) {
 				this.gameObject.SetActive (false);
 			}
 		}

@@ -8,7 +8,7 @@ public class BlackBoom : MonoBehaviour, ItemPool<GameObject>.IsItemAvailable
 
     private const float DEGREE = 37.44f;
 
-    private GameObject[] bodiesRenderer;
+    private GameObject[] bodyObjects;
 
     [SerializeField]
     private GameObject explosionPrefab;
@@ -33,16 +33,16 @@ public class BlackBoom : MonoBehaviour, ItemPool<GameObject>.IsItemAvailable
 
         // Reversed so index 0 is the highest numbered body.
         bodies.Reverse();
-        this.bodiesRenderer = bodies.ToArray();
+        this.bodyObjects = bodies.ToArray();
     }
 
     public void SetPosition(int column, int booms)
     {
-        for (int i = 0; i < this.bodiesRenderer.Length; i++)
+        for (int i = 0; i < this.bodyObjects.Length; i++)
         {
             // Enables the first booms bodies counted from the end of the reversed array, i.e.
             // lowest numbered child first.
-            bodiesRenderer[this.bodiesRenderer.Length - 1 - i].SetActive(i < booms);
+            bodyObjects[this.bodyObjects.Length - 1 - i].SetActive(i < booms);
         }
 
         Vector3 angs = transform.eulerAngles;
@@ -60,12 +60,12 @@ public class BlackBoom : MonoBehaviour, ItemPool<GameObject>.IsItemAvailable
     {
         AudioManager.PlayEffect(this.explosionAudioEffect, 1f);
 
-        for (int i = 0; i < this.bodiesRenderer.Length; i++)
+        for (int i = 0; i < this.bodyObjects.Length; i++)
         {
-            var bodyRenderer = this.bodiesRenderer[i];
+            var body = this.bodyObjects[i];
             System.Action callback = () =>
             {
-                this.OnBodyExplosion(bodyRenderer);
+                this.OnBodyExplosion(body);
             };
 
             // Bodies explode one after another, 0.1 seconds apart.
@@ -73,10 +73,10 @@ public class BlackBoom : MonoBehaviour, ItemPool<GameObject>.IsItemAvailable
         }
     }
 
-    private void OnBodyExplosion(GameObject bodyRenderer)
+    private void OnBodyExplosion(GameObject body)
     {
-        bodyRenderer.SetActive(false);
-        GameObject.Instantiate(explosionPrefab, bodyRenderer.transform.position, Quaternion.identity);
+        body.SetActive(false);
+        GameObject.Instantiate(explosionPrefab, body.transform.position, Quaternion.identity);
     }
 
     public bool IsItemAvailable(GameObject item)

@@ -29,12 +29,12 @@ public class BlackBoomAnim : MonoBehaviour
         if (tweening != 0)
         {
             var color = tweening > 0 ? startColor : endColor;
-            int eTween = tweening * -1;
+            int nextTweening = tweening * -1;
 
             tweening = 0;
             boomRenderer.material.DOColor(color, matColorName, duration).onComplete = () =>
             {
-                tweening = eTween;
+                tweening = nextTweening;
             };
         }
     }

@@ -4,13 +4,12 @@ public class BlackBoomItemGenerator : ItemGenerator
 {
     protected override int GetItemType()
     {
-        return 3;
+        return global::ItemType.ITEM_BLACK_BOOM;
     }
 
     public static GameItemGeneration[] GetGameItemGenerations(int totalColumns, RangeInt valueRange, bool excludeBounds = false)
     {
-        // Item type 3 matches GetItemType below.
-        return GetGameItemGenerations(3, GetRandomRowMap(totalColumns, valueRange, excludeBounds));
+        return GetGameItemGenerations(global::ItemType.ITEM_BLACK_BOOM, GetRandomRowMap(totalColumns, valueRange, excludeBounds));
     }
 
     protected override void OnGeneratedGameItem(GameItemGeneration info, GameItemGeneration lastItem)
@@ -18,11 +17,11 @@ public class BlackBoomItemGenerator : ItemGenerator
         BlackBoom boom = info.generatedItem.GetComponent<BlackBoom>();
         // Only the first column with a positive value places the bomb; that value sets how many
         // bodies show.
-        for (int i = 0; i < info.arr.Length; i++)
+        for (int i = 0; i < info.columnValues.Length; i++)
         {
-            if (info.arr[i] > 0)
+            if (info.columnValues[i] > 0)
             {
-                boom.SetPosition(i, info.arr[i]);
+                boom.SetPosition(i, info.columnValues[i]);
                 break;
             }
         }

@@ -7,16 +7,15 @@ public class BlockItemGenerator : ItemGenerator
 
     protected override int GetItemType()
     {
-        // Item type 2 matches the type set in GetGameItemGeneration.
-        return 2;
+        return global::ItemType.ITEM_PIE_BLOCK;
     }
 
     public static GameItemGeneration GetGameItemGeneration(int totalColumns, RangeInt valueRange, bool excludeBounds = false)
     {
         return new GameItemGeneration()
         {
-            itemType = 2,
-            arr = GetRandomRowMap(totalColumns, valueRange, excludeBounds),
+            itemType = global::ItemType.ITEM_PIE_BLOCK,
+            columnValues = GetRandomRowMap(totalColumns, valueRange, excludeBounds),
         };
     }
 
@@ -25,6 +24,6 @@ public class BlockItemGenerator : ItemGenerator
     {
         PieStageGenerate p = info.generatedItem.GetComponent<PieStageGenerate>();
         // Each row value is passed to the stage to build the blocks.
-        p.GenerateBlocks(info.arr, coinAnimPrefab);
+        p.GenerateBlocks(info.columnValues, coinAnimPrefab);
     }
 }

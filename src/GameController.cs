@@ -85,7 +85,7 @@ public class GameController : MonoBehaviour {
         SetGameState(GameState.Gaming);
     }
 
-    public void RegistPlayer(PlayerBase player)
+    public void RegisterPlayer(PlayerBase player)
     {
         this.player = player;
     }
@@ -99,7 +99,7 @@ public class GameController : MonoBehaviour {
     {
         if(onPlayerReady != null)
         {
-            // The player may be null if RegistPlayer was not called first.
+            // The player may be null if RegisterPlayer was not called first.
             onPlayerReady(this, player);
         }
     }

@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 public class GameItemGeneration {
     public int itemType;
-    public int[] arr;
+    public int[] columnValues;
     public GameObject generatedItem;
 }

@@ -147,20 +147,20 @@ public class ItemCDManager : MonoBehaviour
         var now = DateTime.UtcNow.Ticks;
         for(int i =0;i<processorList.Length;i++)
         {
-            var process = processorList[i];
-            if (process.Ticking)
+            var processor = processorList[i];
+            if (processor.Ticking)
             {
                 // Time spent with the app closed counts. A cooldown whose end has passed finishes
                 // on the first check after load.
-                if(now >= process.EndTicks)
+                if(now >= processor.EndTicks)
                 {
-                    process.Ticking = false;
-                    process.OnProcessFinished();
-                    StoreItemCD(process);
+                    processor.Ticking = false;
+                    processor.OnProcessFinished();
+                    StoreItemCD(processor);
                 }
                 else
                 {
-                    process.OnProcessTicking();
+                    processor.OnProcessTicking();
                 }
             }
         }

@@ -65,9 +65,9 @@ public abstract class ItemGenerator : MonoBehaviour, ItemPool<GameObject>.IsItem
         List<GameItemGeneration> generations = new List<GameItemGeneration>();
         for (int i = 0; i < rowMap.Length; i++) {
             if (rowMap[i] > 0) {
-                int[] arr = new int[rowMap.Length];
-                arr[i] = rowMap[i];
-                generations.Add(new GameItemGeneration() { itemType = itemType, arr = arr });
+                int[] columnValues = new int[rowMap.Length];
+                columnValues[i] = rowMap[i];
+                generations.Add(new GameItemGeneration() { itemType = itemType, columnValues = columnValues });
             }
         }
         return generations.ToArray();

@@ -43,7 +43,7 @@ public class ItemGeneratorsManager : MonoBehaviour {
             if (rowCount % blockRowInterval == blockRowInterval - 1) {
                 var blocks = BlockItemGenerator.GetGameItemGeneration(ROAD_COLUMN, ToRange(blockValueRange));
                 // One column is a gap or a weak block, so every block row can be got through.
-                blocks.arr[Random.Range(0, ROAD_COLUMN)] = Random.Range(0, 3);
+                blocks.columnValues[Random.Range(0, ROAD_COLUMN)] = Random.Range(0, 3);
                 row = new[] { blocks };
             }
             else if (rowCount % 2 == 0) {

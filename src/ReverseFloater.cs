@@ -7,7 +7,7 @@ public class ReverseFloater : MonoBehaviour
     /// -1 means head for positionEnd next, 1 means head back to postionStart, and 0 means a tween
     /// is running.
     /// </summary>
-    private int finished = -1;
+    private int direction = -1;
     public float duration;
     public Vector3 postionStart;
     public Vector3 positionEnd;
@@ -25,7 +25,7 @@ public class ReverseFloater : MonoBehaviour
 
     public void SetReverse()
     {
-        finished *= -1;
+        direction *= -1;
     }
 
     // Update is called once per frame
@@ -34,21 +34,21 @@ public class ReverseFloater : MonoBehaviour
         // A duration of 0 or less stops all movement.
         if (duration > 0)
         {
-            if (finished == 1)
+            if (direction == 1)
             {
                 // Set to 0 first, so Update starts no second tween before this one ends.
-                finished = 0;
+                direction = 0;
                 transform.DOLocalMove(postionStart, duration).onComplete += () =>
                 {
-                    finished = -1;
+                    direction = -1;
                 };
             }
-            else if (finished == -1)
+            else if (direction == -1)
             {
-                finished = 0;
+                direction = 0;
                 transform.DOLocalMove(positionEnd, duration).onComplete += () =>
                 {
-                    finished = 1;
+                    direction = 1;
                 };
             }
         }

@@ -11,21 +11,21 @@ public class ReverseRotator : MonoBehaviour
     /// -1 means the next tween goes to rotationEnd and 1 means back to rotationStart. 0 means a
     /// tween is running, and Update starts nothing then.
     /// </summary>
-    int finished = -1;
+    int direction = -1;
 
     void Update()
     {
         if (duration > 0f)
         {
-            if (finished == 1)
+            if (direction == 1)
             {
-                finished = 0;
-                transform.DOLocalRotate(rotationStart, duration).onComplete = () => { finished = -1; };
+                direction = 0;
+                transform.DOLocalRotate(rotationStart, duration).onComplete = () => { direction = -1; };
             }
-            else if (finished == -1)
+            else if (direction == -1)
             {
-                finished = 0;
-                transform.DOLocalRotate(rotationEnd, duration).onComplete = () => { finished = 1; };
+                direction = 0;
+                transform.DOLocalRotate(rotationEnd, duration).onComplete = () => { direction = 1; };
             }
         }
     }

@@ -11,21 +11,21 @@ public class ReverseScaler : MonoBehaviour
     /// -1 starts a tween to scaleEnd and 1 starts one back to scaleStart. 0 means a tween is
     /// running, so Update waits for it to finish.
     /// </summary>
-    int finished = -1;
+    int direction = -1;
 
     void Update()
     {
         if (duration > 0f)
         {
-            if (finished == 1)
+            if (direction == 1)
             {
-                finished = 0;
-                transform.DOScale(scaleStart, duration).onComplete = () => { finished = -1; };
+                direction = 0;
+                transform.DOScale(scaleStart, duration).onComplete = () => { direction = -1; };
             }
-            else if (finished == -1)
+            else if (direction == -1)
             {
-                finished = 0;
-                transform.DOScale(scaleEnd, duration).onComplete = () => { finished = 1; };
+                direction = 0;
+                transform.DOScale(scaleEnd, duration).onComplete = () => { direction = 1; };
             }
         }
     }

@@ -31,7 +31,7 @@ public class Sector : MonoBehaviour
         // Vertices run from angleDegree down to 0, one angleStep apart. For example, 360° over 60
         // segments is a 6° step.
         float currentAngle = angleRad;
-        float angleStep = angleRad / (float)segments;
+        float angleStep = angleRad / segments;
         for (int i = 0; i < vertexCount; i += 2)
         {
             float cos = Mathf.Cos(currentAngle);

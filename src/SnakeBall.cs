@@ -40,12 +40,12 @@ public class SnakeBall : MonoBehaviour {
     }
 
     public void SetPosition(int column, int ballValue) {
-        var am = transform.eulerAngles;
+        var angles = transform.eulerAngles;
 
         // Column 0..4 maps to a centred angle: with 5 columns and 37.44 degrees each, column 0
         // gives -2.5*37.44 + 0.5*37.44 = -74.88, column 2 gives 0, and column 4 gives 74.88.
-        am.z = -ROAD_COLUMN / 2f * DEGREE + (column + 0.5f) * DEGREE;
-        transform.eulerAngles = am;
+        angles.z = -ROAD_COLUMN / 2f * DEGREE + (column + 0.5f) * DEGREE;
+        transform.eulerAngles = angles;
 
         SnakeBallValue = ballValue;
     }

@@ -4,12 +4,12 @@ public class SnakeBallItemGenerator : ItemGenerator {
     public static GameItemGeneration GetGameItemGeneration() {
         GameItemGeneration gig = new GameItemGeneration();
 
-        gig.itemType = 1;
+        gig.itemType = global::ItemType.ITEM_SNAKE_BALL;
         return gig;
     }
 
     protected override int GetItemType() {
-        return 1;
+        return global::ItemType.ITEM_SNAKE_BALL;
     }
 
     /// <summary>
@@ -19,9 +19,9 @@ public class SnakeBallItemGenerator : ItemGenerator {
     protected override void OnGeneratedGameItem(GameItemGeneration info, GameItemGeneration lastItem) {
         SnakeBall gameItemScript = info.generatedItem.GetComponent<SnakeBall>();
 
-        for (int i = 0; i < info.arr.Length; i++) {
-            if (info.arr[i] > 0) {
-                gameItemScript.SetPosition(i, info.arr[i]);
+        for (int i = 0; i < info.columnValues.Length; i++) {
+            if (info.columnValues[i] > 0) {
+                gameItemScript.SetPosition(i, info.columnValues[i]);
                 break;
             }
         }
@@ -32,6 +32,6 @@ public class SnakeBallItemGenerator : ItemGenerator {
     /// valueRange.
     /// </summary>
     public static GameItemGeneration[] GetGameItemGenerations(int totalColumns, RangeInt valueRange, bool excludeBounds = false) {
-        return GetGameItemGenerations(1, GetRandomRowMap(totalColumns, valueRange, excludeBounds));
+        return GetGameItemGenerations(global::ItemType.ITEM_SNAKE_BALL, GetRandomRowMap(totalColumns, valueRange, excludeBounds));
     }
 }

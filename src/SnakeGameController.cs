@@ -118,7 +118,7 @@ public class SnakeGameController : MonoBehaviour {
         }
         var road = Instantiate(cachedStagePrefab).GetComponentInChildren<PipeRoadSpline>();
         var player = Instantiate(cachedPlayerPrefab).GetComponent<PlayerBase>();
-        GameController.Instance.RegistPlayer(player);
+        GameController.Instance.RegisterPlayer(player);
         player.GetComponent<FluffyUnderware.Curvy.Controllers.SplineController>().Spline = road.GetComponent<FluffyUnderware.Curvy.CurvySpline>();
         GameController.Instance.SetGameState(GameController.GameState.PrepareThings);
     }

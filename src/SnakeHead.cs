@@ -89,25 +89,25 @@ public class SnakeHead : MonoBehaviour {
     }
 
 
-    private Tweener hpTextTwer;
+    private Tweener hpTextTweener;
 
     private void UpdateHPText() {
         if (mSnakeBodyCount > 0) {
             hpText.enabled = true;
             hpText.text = mSnakeBodyCount.ToString();
 
-            if (hpTextTwer != null) {
+            if (hpTextTweener != null) {
                 // Kill(true) completes the running punch first so that the scale returns to normal
                 // before a new punch stacks on it.
-                hpTextTwer.Kill(true);
+                hpTextTweener.Kill(true);
             }
 
-            hpTextTwer = hpText.transform.DOPunchScale(Vector3.one * 1.05f, 0.3f);
+            hpTextTweener = hpText.transform.DOPunchScale(Vector3.one * 1.05f, 0.3f);
         }
         else {
-            if (hpTextTwer != null) {
-                hpTextTwer.Kill(true);
-                hpTextTwer = null;
+            if (hpTextTweener != null) {
+                hpTextTweener.Kill(true);
+                hpTextTweener = null;
             }
             hpText.enabled = false;
         }
@@ -124,18 +124,18 @@ public class SnakeHead : MonoBehaviour {
         // every read takes it modulo MAX_BODY_POS_COUNT.
         snakeBodyPosHeadIndex = snakeBodyPosHeadIndex % MAX_BODY_POS_COUNT;
 
-        var pp = snakeBodyPositions[snakeBodyPosHeadIndex];
-        var distance = Vector3.Distance(pp, transform.position);
+        var lastPosition = snakeBodyPositions[snakeBodyPosHeadIndex];
+        var distance = Vector3.Distance(lastPosition, transform.position);
         // Three samples are laid down per 0.25 units moved, with a minimum of 3. Moving 1 unit
         // writes 12 interpolated samples, so segment spacing follows distance rather than frame
         // rate.
         var totalCount = Mathf.Abs(distance) > 0.25f ? (int)((distance / 0.25f) * 3) : 3;
 
-        var off = (transform.position - pp) / (1 + totalCount);
+        var step = (transform.position - lastPosition) / (1 + totalCount);
 
         for (int i = 1; i <= totalCount; i++) {
             ++snakeBodyPosHeadIndex;
-            snakeBodyPositions[snakeBodyPosHeadIndex % MAX_BODY_POS_COUNT] = pp + off * i;
+            snakeBodyPositions[snakeBodyPosHeadIndex % MAX_BODY_POS_COUNT] = lastPosition + step * i;
         }
 
         // The newest slot is set to the exact head position, replacing the last interpolated
@@ -145,8 +145,8 @@ public class SnakeHead : MonoBehaviour {
         for (int breakIndex = 0; breakIndex < bodies.Count; breakIndex++) {
             // mSnakeBodyHeadIndex rotates through the pool, so removing the front segment just
             // shifts which pooled body is index 0.
-            var tmpIndex = (mSnakeBodyHeadIndex + breakIndex) % MAX_SNAKE_BODY_COUNT;
-            var snakeBody = bodies[tmpIndex];
+            var poolIndex = (mSnakeBodyHeadIndex + breakIndex) % MAX_SNAKE_BODY_COUNT;
+            var snakeBody = bodies[poolIndex];
             if (breakIndex < SnakeBodyCount) {
                 snakeBody.bodyIndex = breakIndex;
 
@@ -240,9 +240,9 @@ public class SnakeHead : MonoBehaviour {
                 blockings.Remove(block.gameObject);
 
                 if (blockExplosionEffectPrefab != null) {
-                    var posOffset = transform.position;
-                    posOffset.z = posOffset.z + 1;
-                    GameObject.Instantiate(blockExplosionEffectPrefab, posOffset, Quaternion.identity);
+                    var explosionPosition = transform.position;
+                    explosionPosition.z = explosionPosition.z + 1;
+                    GameObject.Instantiate(blockExplosionEffectPrefab, explosionPosition, Quaternion.identity);
                 }
                 else {
                     Debug.LogWarning("Block.explosionPrefab Not Assign");
@@ -265,20 +265,20 @@ public class SnakeHead : MonoBehaviour {
 
         // Only the visible segments explode, ordered front to back and staggered by 0.06 seconds
         // each. The shake and the sound last about the same span.
-        var alests = new List<SnakeBody>(from s in bodies where s.gameObject.activeSelf select s);
-        alests.Sort((a, b) => {
+        var activeBodies = new List<SnakeBody>(from s in bodies where s.gameObject.activeSelf select s);
+        activeBodies.Sort((a, b) => {
             return a.bodyIndex - b.bodyIndex;
         });
         
-        for (int i = 0; i < alests.Count; i++) {
-            if (alests[i].gameObject.activeSelf) {
-                alests[i].SendMessage("PlayExplosion", i * blackBoomExplosionDelay);
+        for (int i = 0; i < activeBodies.Count; i++) {
+            if (activeBodies[i].gameObject.activeSelf) {
+                activeBodies[i].SendMessage("PlayExplosion", i * blackBoomExplosionDelay);
             }
         }
 
         if (snakeBodyExplosionAudioEffect != null && AudioManager.IsSoundOn) {
             snakeBodyExplosionAudioEffect.Play();
-            this.DelayInvoke(blackBoomExplosionDelay * alests.Count, () => {
+            this.DelayInvoke(blackBoomExplosionDelay * activeBodies.Count, () => {
                 snakeBodyExplosionAudioEffect.Stop();
             });
         }

@@ -34,11 +34,11 @@ public class TweenObject : MonoBehaviour
     {
         if (inTween)
         {
-            Vector3 startVec = transform.position;
+            Vector3 currentPosition = transform.position;
             // Each frame moves a deltaTime*speed fraction of the remaining gap, so motion slows
             // near the end.
-            Vector3 endVec = Vector3.LerpUnclamped(startVec, end, Time.deltaTime * speed);
-            float distance = Vector3.Distance(startVec, endVec);
+            Vector3 nextPosition = Vector3.LerpUnclamped(currentPosition, end, Time.deltaTime * speed);
+            float distance = Vector3.Distance(currentPosition, nextPosition);
             // The tween ends once a step is shorter than stopDistance. The object is left where it
             // is, short of end, and is not snapped to it.
             if (distance < stopDistance)
@@ -49,7 +49,7 @@ public class TweenObject : MonoBehaviour
             }
             else
             {
-                transform.position = endVec;
+                transform.position = nextPosition;
             }
         }
     }

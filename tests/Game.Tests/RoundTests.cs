@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Job 3, a round: one run through the whole round, then the rules it rests on. Layouts are laid
+/// <summary>A round: one run through the whole round, then the rules it rests on. Layouts are laid
 /// through the scene's own item generators on a road cleared by the manager's own recycling.</summary>
 public class RoundTests : GameTest {
     const string Over = "Canvas/GameOverPanel";
@@ -21,10 +21,10 @@ public class RoundTests : GameTest {
         return done();
     }
 
-    /// <summary>Lays one item by its generator at z; arr holds one value per column.</summary>
-    static GameObject Place<T>(float z, params int[] arr) where T : ItemGenerator {
+    /// <summary>Lays one item by its generator at z; columnValues holds one value per column.</summary>
+    static GameObject Place<T>(float z, params int[] columnValues) where T : ItemGenerator {
         T generator = Items.GetComponentInChildren<T>();
-        GameItemGeneration generation = new GameItemGeneration { itemType = generator.ItemType, arr = arr };
+        GameItemGeneration generation = new GameItemGeneration { itemType = generator.ItemType, columnValues = columnValues };
         generator.GenerateItem(generation, z);
         return generation.generatedItem;
     }
@@ -259,7 +259,7 @@ public class RoundTests : GameTest {
         }
         Assert.All(seen, n => Assert.True(n > 0));
         GameItemGeneration[] gens = ItemGenerator.GetGameItemGenerations(3, new[] { 0, 2, -1, 5, 0 });
-        Assert.Equal(new[] { new[] { 0, 2, 0, 0, 0 }, new[] { 0, 0, 0, 5, 0 } }, gens.Select(g => g.arr));
+        Assert.Equal(new[] { new[] { 0, 2, 0, 0, 0 }, new[] { 0, 0, 0, 5, 0 } }, gens.Select(g => g.columnValues));
         Assert.All(gens, g => Assert.Equal(3, g.itemType));
         // The manager's rows (the first stretch and three more): every 12 units from 40, balls on even rows, bombs
         // on the others but never in the outer columns, every 4th a block row with a gap or a weak block.
