@@ -30,7 +30,7 @@ public class AppEntry : MonoBehaviour
     private float nextSceneLoadedProgress;
 
     private int preInstantiateObjects;
-    private int instantiatedObjectes;
+    private int instantiatedObjects;
 
     private BTGameDelegate gameEntryDelegate;
 
@@ -98,7 +98,7 @@ public class AppEntry : MonoBehaviour
                     // second to reach 1.
                     nextSceneLoadedProgress += 0.1f * Time.deltaTime * 3;
                 }
-                else if(instantiatedObjectes == preInstantiateObjects)
+                else if(instantiatedObjects == preInstantiateObjects)
                 {
                     prog.allowSceneActivation = true;
                     // Disabling stops Update so activation is not requested again.
@@ -115,7 +115,7 @@ public class AppEntry : MonoBehaviour
         List<BTGameDelegate.PreInstantiateEntry> entries = gameEntryDelegate.GetPreInstantiateEntries();
         // An empty list gives zero expected objects, so the count check passes immediately.
         preInstantiateObjects = entries.Count;
-        instantiatedObjectes = 0;
+        instantiatedObjects = 0;
         foreach (BTGameDelegate.PreInstantiateEntry entry in entries)
         {
             if (entry.delay > 0)
@@ -125,21 +125,21 @@ public class AppEntry : MonoBehaviour
             else
             {
                 GameObject.Instantiate(entry.prefab);
-                IncPreInstantionObjLoaded();
+                IncInstantiatedObjects();
             }
         }
     }
 
-    void IncPreInstantionObjLoaded()
+    void IncInstantiatedObjects()
     {
-        instantiatedObjectes++;
+        instantiatedObjects++;
     }
 
     IEnumerator DelayInstantiate(float delay,GameObject prefab)
     {
         yield return new WaitForSeconds(delay);
         GameObject.Instantiate(prefab);
-        IncPreInstantionObjLoaded();
+        IncInstantiatedObjects();
     }
 
     void SetProgress()

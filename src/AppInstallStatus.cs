@@ -22,8 +22,8 @@ public class AndroidMarketHelper
 			return false;
 		}
 		AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
-		AndroidJavaObject jo = jclass.GetStatic<AndroidJavaObject>("currentActivity"); 
-		AndroidJavaObject packageManager = jo.Call<AndroidJavaObject>("getPackageManager"); 
+		AndroidJavaObject activity = jclass.GetStatic<AndroidJavaObject>("currentActivity"); 
+		AndroidJavaObject packageManager = activity.Call<AndroidJavaObject>("getPackageManager"); 
 		// Flags 0 lists all visible packages. On newer Android, only packages the manifest
 		// declares in queries are visible.
 		AndroidJavaObject appList= packageManager.Call<AndroidJavaObject>("getInstalledPackages",0);
@@ -47,13 +47,13 @@ public class AndroidMarketHelper
         if (IsAndroidAppInstalled(pkgName)){
             // The using blocks release each Java reference once the launch attempt ends.
             using (AndroidJavaClass jclass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
-                using (AndroidJavaObject jo = jclass.GetStatic<AndroidJavaObject> ("currentActivity")) {
-                    using (AndroidJavaObject packageManager = jo.Call<AndroidJavaObject> ("getPackageManager")) {
-                        using (AndroidJavaObject openapp = packageManager.Call<AndroidJavaObject> ("getLaunchIntentForPackage", pkgName)) {
+                using (AndroidJavaObject activity = jclass.GetStatic<AndroidJavaObject> ("currentActivity")) {
+                    using (AndroidJavaObject packageManager = activity.Call<AndroidJavaObject> ("getPackageManager")) {
+                        using (AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject> ("getLaunchIntentForPackage", pkgName)) {
                             // A package without a launcher activity gives a null intent, and the
                             // method returns false.
-                            if (openapp != null) {
-                                 jo.Call("startActivity", openapp);
+                            if (launchIntent != null) {
+                                 activity.Call("startActivity", launchIntent);
                                 return true;
                             }
                         }

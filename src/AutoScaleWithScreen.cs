@@ -15,7 +15,7 @@ public class AutoScaleWithScreen : MonoBehaviour {
         float screenWidth = 0;
         float screenHeight = 0;
 
-        float offest = 0;
+        float offset = 0;
 
         screenWidth = Screen.width;
         screenHeight = Screen.height;
@@ -27,21 +27,21 @@ public class AutoScaleWithScreen : MonoBehaviour {
         // A narrower screen than the reference (e.g. 4:3 against 16:9) gives a positive offset and
         // matches width; otherwise the offset stays 0 and height is matched.
         if (currentAspect < standardAspect) {
-            offest = standardAspect / currentAspect + offest;
+            offset = standardAspect / currentAspect + offset;
         }
 
         // Needs a CanvasScaler on this object.
-        CanvasScaler Canvas = transform.GetComponent<CanvasScaler>();
+        CanvasScaler canvasScaler = transform.GetComponent<CanvasScaler>();
 
-        if (offest == 0)
+        if (offset == 0)
         {
             //固定高度
-            Canvas.matchWidthOrHeight = 1;
+            canvasScaler.matchWidthOrHeight = 1;
         }
         else
         {
             //固定宽度
-            Canvas.matchWidthOrHeight = 0;
+            canvasScaler.matchWidthOrHeight = 0;
         }
 
     }

@@ -182,7 +182,7 @@ public class BTGameDelegate : MonoBehaviour {
             }
             GameInfo.LastLaunchDateTime = DateTime.Now;
 
-            OnGameDidLaunched();
+            OnGameDidLaunch();
             if (!AppEntry.StartByAppEntryScene)
             {
                 // Without the entry scene, the main-scene hook is raised straight from launch.
@@ -213,7 +213,7 @@ public class BTGameDelegate : MonoBehaviour {
     /// <summary>
     /// 游戏已启动时调用。
     /// </summary>
-    protected virtual void OnGameDidLaunched()
+    protected virtual void OnGameDidLaunch()
     {
     }
     /// <summary>

@@ -32,14 +32,14 @@ public class CollectionView<T> : MonoBehaviour where T : CollectionItem<T> {
 	}
 
 	void Start () {
-		RegistItems ();
+		RegisterItems ();
 	}
 
-	public void RegistItems () {
+	public void RegisterItems () {
 		List<T> items = Items;
 		foreach (T item in items) {
 			item.InitItem ();
-			// RegistItems called again adds duplicate handlers.
+			// RegisterItems called again adds duplicate handlers.
 			item.onSelectionChanged += OnItemSelectionChanged;
 		}
 	}

@@ -63,7 +63,7 @@ public class CustomLeaderboardPanel : MonoBehaviour, PlayerRankItem.IPlayerRankI
         editPlayerNamePanel.ClosePanel();
     }
 
-    void SetTitleLocalizaion(string term)
+    void SetTitleLocalization(string term)
     {
         transform.Find("TitleText").GetComponent<Text>().SetLocalizedTerm(term);
     }
@@ -100,14 +100,14 @@ public class CustomLeaderboardPanel : MonoBehaviour, PlayerRankItem.IPlayerRankI
 
     public void OnClickEditPlayerName()
     {
-        editPlayerNamePanel.ShowEditPlayername(player.userName);
+        editPlayerNamePanel.ShowEditPlayerName(player.userName);
     }
 
     public void OnClickClose()
     {
         gameObject.SetActive(false);
         // Destroys the parent container. A load callback that arrives later is caught by the null
-        // check in OnLoadRankingActionFinised.
+        // check in OnLoadRankingActionFinished.
         GameObject.Destroy(transform.parent.gameObject);
     }
 
@@ -117,10 +117,10 @@ public class CustomLeaderboardPanel : MonoBehaviour, PlayerRankItem.IPlayerRankI
         tipsText.SetLocalizedTerm("CLBLoading");
 
         if (loadEntriesAction != null)
-            loadEntriesAction(OnLoadRankingActionFinised);
+            loadEntriesAction(OnLoadRankingActionFinished);
     }
 
-    void OnLoadRankingActionFinised(bool suc, RankEntry[] entries, RankEntry playerRank)
+    void OnLoadRankingActionFinished(bool suc, RankEntry[] entries, RankEntry playerRank)
     {
         // Unity's overloaded == makes a destroyed component compare equal to null, so a late
         // callback does nothing.
@@ -158,7 +158,7 @@ public class CustomLeaderboardPanel : MonoBehaviour, PlayerRankItem.IPlayerRankI
         player = user;
 
         if (!string.IsNullOrEmpty(leaderboard.title))
-            SetTitleLocalizaion(leaderboard.title);
+            SetTitleLocalization(leaderboard.title);
     }
 
 }

@@ -94,12 +94,12 @@ public class DreamloLeaderBoard : ILeaderboard
                 }
             }
 
-            dreamloLeaderBoard.Score score2 = new dreamloLeaderBoard.Score();
+            dreamloLeaderBoard.Score localScore = new dreamloLeaderBoard.Score();
             // DreamloScore parses this string back with DateTime.Parse in the invariant culture.
-            score2.dateString = DateTime.Now.ToString("D", CultureInfo.InvariantCulture);
-            score2.playerName = player.id;
-            score2.shortText = player.userName;
-            return new DreamloScore(board.publicCode, score2, rank);
+            localScore.dateString = DateTime.Now.ToString("D", CultureInfo.InvariantCulture);
+            localScore.playerName = player.id;
+            localScore.shortText = player.userName;
+            return new DreamloScore(board.publicCode, localScore, rank);
         }
     }
 

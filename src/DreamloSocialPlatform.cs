@@ -100,16 +100,16 @@ public class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform {
 	/// Returns the exact platform match, else the first Default entry, else null.
 	/// </summary>
 	public SubPlatformImageEntry GetPlatformEntry(SubPlatform platform) {
-		SubPlatformImageEntry dfEntry = null;
+		SubPlatformImageEntry defaultEntry = null;
 		foreach (var entry in subPlatformImageEntries) {
-			if (dfEntry == null && entry.platform == SubPlatform.Default) {
-				dfEntry = entry;
+			if (defaultEntry == null && entry.platform == SubPlatform.Default) {
+				defaultEntry = entry;
 			}
 			if (entry.platform == platform) {
 				return entry;
 			}
 		}
-		return dfEntry;
+		return defaultEntry;
 	}
 
 	public ILocalUser localUser {
@@ -147,7 +147,7 @@ public class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform {
 		if (string.IsNullOrEmpty(playerId)) {
 			platform = "TapTap";
 			playerId = string.Format("{0}_{1}", platform, SystemInfo.deviceUniqueIdentifier);
-			playerName = string.Format("Player{0}", (long)DateTimeUtil.UnixTimeSpan);
+			playerName = string.Format("Player{0}", (long)DateTimeUtil.UnixTimeSeconds);
 			Debug.Log ("Dreamlo Player Name:"+playerName);
 		}
 		dreamloUser = new DreamloUser ();
@@ -323,15 +323,15 @@ public class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform {
 			return;
 		}
 		var prefab = Resources.Load<GameObject> (LeaderboardPrefabResPath);
-		var clb = GameObject.Instantiate (prefab).GetComponentInChildren<CustomLeaderboardPanel>();
+		var leaderboardPanel = GameObject.Instantiate (prefab).GetComponentInChildren<CustomLeaderboardPanel>();
 		// Empty names are ignored so the stored name is never blanked.
-		clb.editPlayerNamePanel.onPlayerNameChanged = (newName) => {
+		leaderboardPanel.editPlayerNamePanel.onPlayerNameChanged = (newName) => {
 			if (string.IsNullOrEmpty(newName) == false) {
 				playerName = newName;
 				this.dreamloUser.playerName = newName;
 			}
 		};
-		clb.loadEntriesAction = (callback) => {
+		leaderboardPanel.loadEntriesAction = (callback) => {
 			var publicCode = dlboard.publicCode;
 			this.LoadScores(publicCode, (loadedScores) => {
 				var entries = new System.Collections.Generic.List<CustomLeaderboardPanel.RankEntry>();
@@ -365,7 +365,7 @@ public class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform {
 				callback(true, entries.ToArray(), selfEntry);
 			});
 		};
-		clb.SetLeaderboard (new DreamloLeaderBoard (dlboard), this.localUser);
-		clb.StartLoadRanking ();
+		leaderboardPanel.SetLeaderboard (new DreamloLeaderBoard (dlboard), this.localUser);
+		leaderboardPanel.StartLoadRanking ();
 	}
 }

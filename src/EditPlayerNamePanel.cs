@@ -19,7 +19,7 @@ public class EditPlayerNamePanel : MonoBehaviour
             onPlayerNameChanged(inputField.text);
     }
 
-    public void ShowEditPlayername(string playerName)
+    public void ShowEditPlayerName(string playerName)
     {
         inputField.text = playerName;
         gameObject.SetActive(true);

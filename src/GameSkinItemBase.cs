@@ -103,7 +103,7 @@ public class GameSkinItemBase : MonoBehaviour {
     bool flashingBorder = false;
 
     void OnRefresh(GameSkinItemBase skinItem) {
-        GameObject activedLockLabel = null;
+        GameObject activeLockLabel = null;
         for (int i = 0; i < transform.childCount; i++) {
             var child = transform.GetChild(i).gameObject;
             if (child.name.StartsWith("LockLabel")) {
@@ -111,7 +111,7 @@ public class GameSkinItemBase : MonoBehaviour {
                 // LockState.Money. Renaming enum members breaks this matching.
                 if (child.name.Replace("LockLabel", string.Empty) == lockState.ToString()) {
                     child.SetActive(true);
-                    activedLockLabel = child;
+                    activeLockLabel = child;
                 } else {
                     child.SetActive(false);
                 }
@@ -119,11 +119,11 @@ public class GameSkinItemBase : MonoBehaviour {
         }
         isFlashingBorder = false;
         GetComponent<Image>().color = borderNormalColor;
-        if (lockState != LockState.Unlocked && activedLockLabel == null) {
+        if (lockState != LockState.Unlocked && activeLockLabel == null) {
             // This fallback requires a child named "LockLabelLocked" when no specific label
             // exists.
-            activedLockLabel = transform.Find("LockLabelLocked").gameObject;
-            activedLockLabel.SetActive(true);
+            activeLockLabel = transform.Find("LockLabelLocked").gameObject;
+            activeLockLabel.SetActive(true);
             if (SkinValueTaskFinishedChecker.IsSkinItemValueTaskFinished(this)) {
                 isFlashingBorder = true;
                 flashingBorder = false;

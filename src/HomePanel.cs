@@ -36,14 +36,13 @@ public class HomePanel : MonoBehaviour
 
         set
         {
-            int v = value;
-            PlayerSettingRW.SetPlayerValue("HomeBallzBadge", v);
+            PlayerSettingRW.SetPlayerValue("HomeBallzBadge", value);
 
             var badge = ballzButton.transform.Find("Badge");
-            if (v > 0)
+            if (value > 0)
             {
                 badge.gameObject.SetActive(true);
-                badge.Find("Text").GetComponent<Text>().text = v.ToString();
+                badge.Find("Text").GetComponent<Text>().text = value.ToString();
             }
             else
             {

@@ -7,13 +7,11 @@ using SimpleSQL;
 public static class I2LocalizationTextExtension {
 
 	public static Localize GetLocalize (this Text text) {
-		Localize loc = text.GetComponent<Localize> ();
-		return loc;
+		return text.GetComponent<Localize> ();
 	}
 
 	public static LocalizationParamsManager GetLocalizationParamsManager (this Text text) {
-		LocalizationParamsManager loc = text.GetComponent<LocalizationParamsManager> ();
-		return loc;
+		return text.GetComponent<LocalizationParamsManager> ();
 	}
 
 	public static bool SetLocalizedTerm (this Text text, string term) {

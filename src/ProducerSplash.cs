@@ -6,20 +6,20 @@ public class ProducerSplash : MonoBehaviour
     /// Static, so the splash shows only on the first load of each app run. On later loads it is
     /// removed at once.
     /// </summary>
-    private static bool launced = false;
+    private static bool launched = false;
 
     public float splashTime = 0.4f;
 
     // Use this for initialization
     void Awake()
     {
-        if (launced)
+        if (launched)
         {
             DestroySplash();
         }
         else
         {
-            launced = true;
+            launched = true;
             // Invoked by method name, so renaming DestroySplash breaks this call.
             Invoke("DestroySplash", splashTime);
         }

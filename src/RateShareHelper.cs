@@ -237,8 +237,7 @@ public class RateShareHelper : MonoBehaviour {
         if (IsDefaultShareImageExists)
         {
             byte[] bytes = System.IO.File.ReadAllBytes(DefaultShareImagePath);
-            Texture2D texture = ImageUtil.GetTextureFromBytes(bytes);
-            return texture;
+            return ImageUtil.GetTextureFromBytes(bytes);
         }
         // Null when no default image has been saved.
         return null;

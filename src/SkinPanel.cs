@@ -109,9 +109,9 @@ public class SkinPanel : MonoBehaviour
     private int GetUnlockedSkinsCount(GameSkinItemBase[] skins)
     {
         int unlocked = 0;
-        foreach (var i in skins)
+        foreach (var skin in skins)
         {
-            if (i.SkinLockState == GameSkinItemBase.LockState.Unlocked)
+            if (skin.SkinLockState == GameSkinItemBase.LockState.Unlocked)
                 unlocked++;
         }
         return unlocked;

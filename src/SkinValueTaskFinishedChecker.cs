@@ -43,8 +43,8 @@ public class SkinValueTaskFinishedChecker
             case GameSkinItemBase.LockState.AgeOfPlayerDays:
                 // 陪伴游戏x天
                 int days = (int)(DateTime.Now.Date - GameInfo.FirstLaunchDateTime.Date).TotalDays;
-                int num = int.Parse(skinItem.SkinLockInfo);
-                return days >= num;
+                int requiredDays = int.Parse(skinItem.SkinLockInfo);
+                return days >= requiredDays;
         }
 
         return false;

@@ -87,9 +87,9 @@ public class Social4399Platform : MonoBehaviour, ISocialPlatform
         if (reportScoreCallback != null)
         {
             // Cleared before invoking so the callback runs once, even if it reports another score.
-            Action<bool> temp = reportScoreCallback;
+            Action<bool> callback = reportScoreCallback;
             reportScoreCallback = null;
-            temp(suc);
+            callback(suc);
         }
     }
 

@@ -107,13 +107,13 @@ public class UnlockAlert : MonoBehaviour
         // contain "Player".
         string[] strings = skinItem.SkinLockInfo.Split(":".ToCharArray());
         string itemCategory = strings[0];
-        int num = int.Parse(strings[1]);
+        int requiredCount = int.Parse(strings[1]);
         foreach (var skinName in PlayerWarehouse.UnlockedSkinItems)
         {
             count += skinName.Contains(itemCategory) ? 1 : 0;
         }
         ShowMark(MarkNames.LockMark);
-        if (count >= num)
+        if (count >= requiredCount)
         {
             var button = ShowButton(ButtonNames.UnlockButton);
             button.interactable = true;
@@ -123,16 +123,16 @@ public class UnlockAlert : MonoBehaviour
         else
         {
             ShowButton(ButtonNames.OKButton);
-            progressTipsText.text = string.Format("{0}/{1}", count, num);
+            progressTipsText.text = string.Format("{0}/{1}", count, requiredCount);
         }
         // Only Player and Road categories set tips text. Any other category keeps the old text.
         if (itemCategory == "Player")
         {
-            tipsText.SetLocalizedTerm("SkinUnlockTips_UnlockXPlayerSkin", "NUM0", num);
+            tipsText.SetLocalizedTerm("SkinUnlockTips_UnlockXPlayerSkin", "NUM0", requiredCount);
         }
         else if (itemCategory == "Road")
         {
-            tipsText.SetLocalizedTerm("SkinUnlockTips_UnlockXRoadSkin", "NUM0", num);
+            tipsText.SetLocalizedTerm("SkinUnlockTips_UnlockXRoadSkin", "NUM0", requiredCount);
         }
     }
 
@@ -141,7 +141,7 @@ public class UnlockAlert : MonoBehaviour
         // The mark name must equal a lockMarks object's name. Otherwise no mark is shown.
         string shareIconName = "ShareMark_" + skinItem.GetComponentInChildren<LockLabelShareToSns>().ShareIconName;
         ShowMark(shareIconName);
-        var button = ShowButton(ButtonNames.ShareButton);
+        ShowButton(ButtonNames.ShareButton);
         tipsText.SetLocalizedTerm("SkinUnlockTips_ShareToSNS");
         progressTipsText.text = null;
     }
@@ -160,7 +160,7 @@ public class UnlockAlert : MonoBehaviour
     private void RefreshDownloadGameType()
     {
         ShowMark(MarkNames.GameMark);
-        var button = ShowButton(ButtonNames.DownGameButton);
+        ShowButton(ButtonNames.PlayGameButton);
         tipsText.SetLocalizedTerm("SkinUnlockTips_AfterPlayNewGame");
         progressTipsText.text = null;
     }
@@ -206,10 +206,10 @@ public class UnlockAlert : MonoBehaviour
 
     private void RefreshAgeOfPlayerDays()
     {
-        int num = int.Parse(skinItem.SkinLockInfo);
+        int required = int.Parse(skinItem.SkinLockInfo);
         ShowMark(MarkNames.LockMark);
         int days = (int)(DateTime.Now.Date - GameInfo.FirstLaunchDateTime.Date).TotalDays;
-        if (days >= num)
+        if (days >= required)
         {
             var button = ShowButton(ButtonNames.UnlockButton);
             button.interactable = true;
@@ -221,23 +221,23 @@ public class UnlockAlert : MonoBehaviour
         {
             ShowButton(ButtonNames.OKButton);
             progressTipsText.text = null;
-            // With num=7, days=6 shows "tomorrow", and days=5 shows "2 days later".
-            if (num - days == 1)
+            // With required=7, days=6 shows "tomorrow", and days=5 shows "2 days later".
+            if (required - days == 1)
             {
                 tipsText.SetLocalizedTerm("SkinUnlockTips_TomorrowCanGetReward");
             }
             else
             {
-                tipsText.SetLocalizedTerm("SkinUnlockTips_XDayLaterCanGetReward", "NUM0", num - days);
+                tipsText.SetLocalizedTerm("SkinUnlockTips_XDayLaterCanGetReward", "NUM0", required - days);
             }
         }
     }
 
     private void RefreshTotalRounds()
     {
-        int num = int.Parse(skinItem.SkinLockInfo);
+        int required = int.Parse(skinItem.SkinLockInfo);
         ShowMark(MarkNames.LockMark);
-        if (PlayerWarehouse.TotalGamePlayRounds >= num)
+        if (PlayerWarehouse.TotalGamePlayRounds >= required)
         {
             var button = ShowButton(ButtonNames.UnlockButton);
             button.interactable = true;
@@ -248,16 +248,16 @@ public class UnlockAlert : MonoBehaviour
         {
             ShowButton(ButtonNames.OKButton);
             // Progress reads current/target, e.g. "120/500".
-            progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.TotalGamePlayRounds, num);
+            progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.TotalGamePlayRounds, required);
         }
-        tipsText.SetLocalizedTerm("SkinUnlockTips_PlayTotalRoundsX", "NUM0", num);
+        tipsText.SetLocalizedTerm("SkinUnlockTips_PlayTotalRoundsX", "NUM0", required);
     }
 
     private void RefreshAppLaunchedDays()
     {
-        int num = int.Parse(skinItem.SkinLockInfo);
+        int required = int.Parse(skinItem.SkinLockInfo);
         ShowMark(MarkNames.LockMark);
-        if (GameInfo.TotalLaunchedDays >= num)
+        if (GameInfo.TotalLaunchedDays >= required)
         {
             var button = ShowButton(ButtonNames.UnlockButton);
             button.interactable = true;
@@ -267,16 +267,16 @@ public class UnlockAlert : MonoBehaviour
         else
         {
             ShowButton(ButtonNames.OKButton);
-            progressTipsText.text = string.Format("{0}/{1}", GameInfo.TotalLaunchedDays, num); ;
+            progressTipsText.text = string.Format("{0}/{1}", GameInfo.TotalLaunchedDays, required);
         }
-        tipsText.SetLocalizedTerm("SkinUnlockTips_TotalLaunchedDaysX", "NUM0", num);
+        tipsText.SetLocalizedTerm("SkinUnlockTips_TotalLaunchedDaysX", "NUM0", required);
     }
 
     private void RefreshAppContinuousLaunchDays()
     {
-        int num = int.Parse(skinItem.SkinLockInfo);
+        int required = int.Parse(skinItem.SkinLockInfo);
         ShowMark(MarkNames.LockMark);
-        if (GameInfo.ContinuousLaunchedDays >= num)
+        if (GameInfo.ContinuousLaunchedDays >= required)
         {
             var button = ShowButton(ButtonNames.UnlockButton);
             button.interactable = true;
@@ -286,16 +286,16 @@ public class UnlockAlert : MonoBehaviour
         else
         {
             ShowButton(ButtonNames.OKButton);
-            progressTipsText.text = string.Format("{0}/{1}", GameInfo.ContinuousLaunchedDays, num);
+            progressTipsText.text = string.Format("{0}/{1}", GameInfo.ContinuousLaunchedDays, required);
         }
-        tipsText.SetLocalizedTerm("SkinUnlockTips_ContinuousLaunchedDaysX", "NUM0", num);
+        tipsText.SetLocalizedTerm("SkinUnlockTips_ContinuousLaunchedDaysX", "NUM0", required);
     }
 
     private void RefreshTotalScoreType()
     {
-        int num = int.Parse(skinItem.SkinLockInfo);
+        int required = int.Parse(skinItem.SkinLockInfo);
         ShowMark(MarkNames.LockMark);
-        if (PlayerWarehouse.PlayerTotalScore >= num)
+        if (PlayerWarehouse.PlayerTotalScore >= required)
         {
             var button = ShowButton(ButtonNames.UnlockButton);
             button.interactable = true;
@@ -305,16 +305,16 @@ public class UnlockAlert : MonoBehaviour
         else
         {
             ShowButton(ButtonNames.OKButton);
-            progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.PlayerTotalScore, num);
+            progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.PlayerTotalScore, required);
         }
-        tipsText.SetLocalizedTerm("SkinUnlockTips_GetTotalScoreX", "NUM0", num);
+        tipsText.SetLocalizedTerm("SkinUnlockTips_GetTotalScoreX", "NUM0", required);
     }
 
     private void RefreshRoundTopScoreType()
     {
-        int num = int.Parse(skinItem.SkinLockInfo);
+        int required = int.Parse(skinItem.SkinLockInfo);
         ShowMark(MarkNames.LockMark);
-        if (PlayerWarehouse.BestScoreRecord >= num)
+        if (PlayerWarehouse.BestScoreRecord >= required)
         {
             var button = ShowButton(ButtonNames.UnlockButton);
             button.interactable = true;
@@ -324,21 +324,21 @@ public class UnlockAlert : MonoBehaviour
         else
         {
             ShowButton(ButtonNames.OKButton);
-            progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.BestScoreRecord, num);
+            progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.BestScoreRecord, required);
         }
-        tipsText.SetLocalizedTerm("SkinUnlockTips_GetRoundTopScoreX", "NUM0", num);
+        tipsText.SetLocalizedTerm("SkinUnlockTips_GetRoundTopScoreX", "NUM0", required);
     }
 
     private void RefreshMoneyType()
     {
-        int num = int.Parse(skinItem.SkinLockInfo);
+        int price = int.Parse(skinItem.SkinLockInfo);
         ShowMark(MarkNames.MoneyMark);
         var button = ShowButton(ButtonNames.PurchaseButton);
         // Buying is enabled only when money covers the price. OnPurchase checks this again.
-        button.interactable = PlayerWarehouse.PlayerMoney >= num;
-        progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.PlayerMoney, num);
-        button.GetComponentInChildren<Text>().text = num.ToString();
-        tipsText.SetLocalizedTerm("SkinUnlockTips_MoneyXBuy", "NUM0", num);
+        button.interactable = PlayerWarehouse.PlayerMoney >= price;
+        progressTipsText.text = string.Format("{0}/{1}", PlayerWarehouse.PlayerMoney, price);
+        button.GetComponentInChildren<Text>().text = price.ToString();
+        tipsText.SetLocalizedTerm("SkinUnlockTips_MoneyXBuy", "NUM0", price);
     }
 
     /// <summary>
@@ -388,13 +388,13 @@ public class UnlockAlert : MonoBehaviour
 
     public void OnPlayVideoAd()
     {
-        var adBox = AdManager.Instance.GetInsertTypeAdHub();
+        var adHub = AdManager.Instance.GetInsertTypeAdHub();
         // Subscribes before playing so a reward raised during the call is caught. It unsubscribes
         // if playback fails to start.
-        adBox.onVideoAdRewarded += OnVideoAdRewarded;
-        if (!adBox.PlayRewardAdVideo())
+        adHub.onVideoAdRewarded += OnVideoAdRewarded;
+        if (!adHub.PlayRewardAdVideo())
         {
-            adBox.onVideoAdRewarded -= OnVideoAdRewarded;
+            adHub.onVideoAdRewarded -= OnVideoAdRewarded;
         }
     }
 
@@ -461,7 +461,7 @@ public static class ButtonNames
     public const string UnlockButton = "UnlockButton";
     public const string PurchaseButton = "PurchaseButton";
     public const string PlayVideoButton = "PlayVideoAdButton";
-    public const string DownGameButton = "PlayGameButton";
+    public const string PlayGameButton = "PlayGameButton";
     public const string ShareButton = "ShareButton";
     public const string OKButton = "OKButton";
 }

@@ -198,7 +198,7 @@ public static class MainGameScene {
             Choice(panel, ButtonNames.UnlockButton, alert, "OnClickUnlock"),
             Choice(panel, ButtonNames.PurchaseButton, alert, "OnPurchase"),
             Choice(panel, ButtonNames.PlayVideoButton, alert, "OnPlayVideoAd"),
-            Choice(panel, ButtonNames.DownGameButton, alert, "OnClickPlayGameButton"),
+            Choice(panel, ButtonNames.PlayGameButton, alert, "OnClickPlayGameButton"),
             Choice(panel, ButtonNames.ShareButton, alert, "OnClickShare"),
             Choice(panel, ButtonNames.OKButton, alert, "OnClose"),
         });

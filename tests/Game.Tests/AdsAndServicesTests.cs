@@ -15,7 +15,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-/// <summary>Ads (job 8), social platforms and the 4399 bridge (job 10), helpers (job 11).</summary>
+/// <summary>Ads, social platforms and the 4399 bridge, helpers.</summary>
 public class AdsAndServicesTests : GameTest {
     const string EnvUrl = "BTADS_CONFIG_URL";
     HttpListener server;
@@ -80,7 +80,7 @@ public class AdsAndServicesTests : GameTest {
             Tk = DateTime.Now.AddHours(-hoursAgo).Ticks }, typeof(ShowAdsRecord), out n);
     }
 
-    // Job 8: the ads JSON and media come from the server, the startup video shows on the next
+    // The ads JSON and media come from the server, the startup video shows on the next
     // launch with countdown, mute and link, the show is kept in SQLite and limits the next launch.
     [Fact]
     public void StartupVideoAdIsDownloadedCachedShownAndLimitedPerDay() {
@@ -184,7 +184,7 @@ public class AdsAndServicesTests : GameTest {
         AssertNoException();
     }
 
-    // Job 8: the ad hub plays the ad network, falls back to the local promos (market page or URL,
+    // The ad hub plays the ad network, falls back to the local promos (market page or URL,
     // each once), keeps its interval, and the no-ads state suppresses every ad.
     [Fact]
     public void AdHubPlaysTheNetworkThenLocalPromosAndNoAdsSuppressesAds() {
@@ -262,7 +262,7 @@ public class AdsAndServicesTests : GameTest {
         }
     }
 
-    // Job 10: the launch activates dreamlo and signs in; boards show by id; ranks are cached per
+    // The launch activates dreamlo and signs in; boards show by id; ranks are cached per
     // player and board; Google Play Games takes over show-by-id when activated.
     [Fact]
     public void SocialCenterActivatesDreamloSignsInShowsBoardsAndCachesRanks() {
@@ -288,7 +288,7 @@ public class AdsAndServicesTests : GameTest {
         Assert.True(Logged("No Social Platform Activated"));
     }
 
-    // Job 10: the 4399 portal bridge: score report and rank callbacks from JSON, the rank panel
+    // The 4399 portal bridge: score report and rank callbacks from JSON, the rank panel
     // text for data, failure and no data, and a malformed message that breaks nothing.
     [Fact]
     public void Portal4399BridgeAnswersReportsAndFillsTheRankPanel() {
@@ -343,7 +343,7 @@ public class AdsAndServicesTests : GameTest {
         return panel.rankListText;
     }
 
-    // Job 11: the message relay hands a JSON message to the receiver named in it; Crypto digests
+    // The message relay hands a JSON message to the receiver named in it; Crypto digests
     // and Base64; BTJsonUtil round trip.
     [Fact]
     public void MessageRelayCryptoAndJsonHelpers() {

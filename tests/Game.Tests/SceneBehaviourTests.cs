@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 12, the scene behaviours, one test per kind. Behaviours that no scene holds are put on new objects, as the
+/// The scene behaviours, one test per kind. Behaviours that no scene holds are put on new objects, as the
 /// program would use them; the ones the MainGame scene holds are reached there after Launch().
 /// </summary>
 public class SceneBehaviourTests : GameTest {

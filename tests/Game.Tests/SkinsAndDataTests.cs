@@ -67,7 +67,7 @@ public class SkinsAndDataTests : GameTest {
             .Select(t => t.Find("RankText").GetComponent<Text>().text + "|" + t.Find("PlayerInfoText").GetComponent<Text>().text).ToArray();
     }
 
-    // ---- job 5: skins ----
+    // ---- skins ----
 
     [Fact]
     public void SkinsBuyingASkinSelectsItForTheNextRoundAndTheUnlockPersists() {
@@ -121,7 +121,7 @@ public class SkinsAndDataTests : GameTest {
         Assert.Same(player, GameController.Instance.player);
     }
 
-    // ---- job 6: leaderboard ----
+    // ---- leaderboard ----
 
     [Fact]
     public void RankButtonShowsTheBoardWithTheOwnEntryFirstAndTheNameCanBeEdited() {
@@ -157,7 +157,7 @@ public class SkinsAndDataTests : GameTest {
         AssertNoException();
     }
 
-    // ---- job 9: cooldowns and player data ----
+    // ---- cooldowns and player data ----
 
     [Fact]
     public void CooldownAndMoneyOutliveARestartAndTheMoneyTextFollows() {
