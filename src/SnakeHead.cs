@@ -260,15 +260,14 @@ public class SnakeHead : MonoBehaviour {
         hpText.gameObject.SetActive(false);
 
         float blackBoomExplosionDelay = 0.06f;
-        SnakeGameController.Instance.ShakingCamera(blackBoomExplosionDelay, bodies.Count(s => s.gameObject.activeSelf) * blackBoomExplosionDelay);
-        AudioManager.PlayVibration();
-
         // Only the visible segments explode, ordered front to back and staggered by 0.06 seconds
         // each. The shake and the sound last about the same span.
         var activeBodies = new List<SnakeBody>(from s in bodies where s.gameObject.activeSelf select s);
         activeBodies.Sort((a, b) => {
             return a.bodyIndex - b.bodyIndex;
         });
+        SnakeGameController.Instance.ShakingCamera(blackBoomExplosionDelay, activeBodies.Count * blackBoomExplosionDelay);
+        AudioManager.PlayVibration();
         
         for (int i = 0; i < activeBodies.Count; i++) {
             if (activeBodies[i].gameObject.activeSelf) {
